@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ManageScreen : MonoBehaviour {
+
+	void Awake () {
+		Application.targetFrameRate = 60;
+	}
+}

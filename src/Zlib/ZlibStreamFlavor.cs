@@ -1,0 +1,4 @@
+namespace Ionic.Zlib
+{
+    internal enum ZlibStreamFlavor { ZLIB = 1950, DEFLATE = 1951, GZIP = 1952 }
+}
