@@ -152,7 +152,7 @@ public class SheepCard : BaseCard
         if (_value <= 0)
         {
 			_value = 0;
-            var egg = cardManager.AddCardToList(_targetX, _targetY, cardManager.GetNextCardType(), false);
+            cardManager.AddCardToList(_targetX, _targetY, cardManager.GetNextCardType(), false);
 			KillCard();
         }
         track.TrackTime = (_value + 0.6f) / 30.0f;
@@ -416,7 +416,7 @@ public class TrapCard : BaseCard
 
 	public override void ReceiveDamage(int _value, int _targetX, int _targetY)
 	{
-		var egg = cardManager.AddCardToList(_targetX, _targetY, cardManager.GetNextCardType(), false);
+		cardManager.AddCardToList(_targetX, _targetY, cardManager.GetNextCardType(), false);
 		cardManager.ReceiveExp(20);
 		KillCard();
     }

@@ -21,7 +21,7 @@ public class BaseCard : MonoBehaviour
     public bool needMaxHP;
 
     public virtual void KillCard() { }
-    public virtual void setHP(int _value, bool _dmg, bool _armor) { }
+    public virtual void setHP(int _value, bool _dmg = true, bool _armor = false) { }
     public virtual void setArmor(int _value) { }
 
     public virtual void ReceiveFireball(int _value) { }
