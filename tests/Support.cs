@@ -20,6 +20,7 @@ namespace Tests
 			Directory.CreateDirectory(DataDir);
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 			Engine.Report = Reports.Add;
+			PlayFab.PlayFabClientAPI.ResetForTest();
 		}
 
 		/// <summary>The running game, started at "Menu" on first use.</summary>
@@ -35,6 +36,40 @@ namespace Tests
 			Engine.Reset();
 			Engine.Report = s => { };
 			try { Directory.Delete(DataDir, true); } catch (IOException) { }
+		}
+	}
+
+	/// <summary>A run of the dungeon, started as "Start Button" does, with a board arranged through the game's own methods.</summary>
+	public abstract class RunTest : GameTest
+	{
+		protected CardManager Cards { get { return CardManager.Instance; } }
+
+		/// <summary>Starts a run (1: 3x3, 2: 4x4) with that hero, tutorial seen unless asked, and lets it deal.</summary>
+		protected void StartRun(int gameMode, int hero = 1, bool tutorial = false, int seed = 7)
+		{
+			UnityEngine.Random.InitState(seed);
+			var game = Game;
+			Values.needTutorial = tutorial;
+			Values.curHero = hero;
+			SceneController.Instance.ChangeScene(gameMode);
+			game.Wait(3f);
+			Assert.Equal(gameMode == 1 ? "Game3x3" : "Game4x4", Engine.ActiveScene);
+		}
+
+		/// <summary>Puts a new card of that type at the slot (not the hero's), through the game's own NewCard, and lets it open.</summary>
+		protected void Put(int x, int y, int type)
+		{
+			Cards.cards[x, y].GetComponent<BaseCard>().KillCard2();
+			Cards.NewCard(Cards.cardPositions[x, y], x, y, type);
+			Game.Wait(1.5f);
+		}
+
+		protected BaseCard Card(int x, int y) { return Cards.cards[x, y].GetComponent<BaseCard>(); }
+
+		protected string Track(int x, int y, int track)
+		{
+			var entry = Cards.cards[x, y].GetComponent<Spine.Unity.SkeletonAnimation>().AnimationState.GetCurrent(track);
+			return entry == null ? null : entry.Animation.Name;
 		}
 	}
 }

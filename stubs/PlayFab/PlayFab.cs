@@ -1,6 +1,6 @@
 // Stand-in for the PlayFab client SDK and its game server: accounts, display names, user data, statistics and
-// leaderboards, kept in memory for the program's run and answered from what was stored. Callbacks come at once.
-// Statistics aggregate by maximum, as a leaderboard that keeps each player's best. Written for this project, not PlayFab's code.
+// leaderboards, kept in memory for the program's run and answered from what was stored.
+// Answers arrive at the start of the next frame, as a server's do. Statistics aggregate by maximum, as a leaderboard that keeps each player's best. Written for this project, not PlayFab's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,53 +26,61 @@ namespace PlayFab
 		static readonly List<Player> players = new List<Player>();
 		static Player current;
 
+		/// <summary>For a test's own call only: a fresh server with no players.</summary>
+		public static void ResetForTest() { players.Clear(); current = null; }
+
+		static void Answer<T>(Action<T> callback, T result)
+		{
+			if (callback != null) UnityEngine.Engine.NextFrame(() => callback(result));
+		}
+
 		static bool LoggedIn(Action<PlayFabError> onError)
 		{
-			if (current == null) onError?.Invoke(new PlayFabError { ErrorMessage = "not logged in" });
+			if (current == null) Answer(onError, new PlayFabError { ErrorMessage = "not logged in" });
 			return current != null;
 		}
 
 		public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> onSuccess, Action<PlayFabError> onError)
 		{
 			var player = players.Find(p => p.CustomId == request.CustomId);
-			if (player == null && !request.CreateAccount) { onError?.Invoke(new PlayFabError { ErrorMessage = "account not found" }); return; }
+			if (player == null && !request.CreateAccount) { Answer(onError, new PlayFabError { ErrorMessage = "account not found" }); return; }
 			bool created = player == null;
 			if (created) players.Add(player = new Player { Id = (players.Count + 1).ToString("X16"), CustomId = request.CustomId });
 			current = player;
-			onSuccess?.Invoke(new LoginResult { PlayFabId = player.Id, NewlyCreated = created });
+			Answer(onSuccess, new LoginResult { PlayFabId = player.Id, NewlyCreated = created });
 		}
 
 		public static void GetAccountInfo(GetAccountInfoRequest request, Action<GetAccountInfoResult> onSuccess, Action<PlayFabError> onError)
 		{
 			if (!LoggedIn(onError)) return;
-			onSuccess?.Invoke(new GetAccountInfoResult { AccountInfo = new UserAccountInfo { PlayFabId = current.Id, TitleInfo = new UserTitleInfo { DisplayName = current.DisplayName } } });
+			Answer(onSuccess, new GetAccountInfoResult { AccountInfo = new UserAccountInfo { PlayFabId = current.Id, TitleInfo = new UserTitleInfo { DisplayName = current.DisplayName } } });
 		}
 
 		public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> onSuccess, Action<PlayFabError> onError)
 		{
 			if (!LoggedIn(onError)) return;
 			var name = request.DisplayName ?? "";
-			if (name.Length < 3 || name.Length > 25) { onError?.Invoke(new PlayFabError { ErrorMessage = "display name must be 3 to 25 characters" }); return; }
+			if (name.Length < 3 || name.Length > 25) { Answer(onError, new PlayFabError { ErrorMessage = "display name must be 3 to 25 characters" }); return; }
 			current.DisplayName = name;
-			onSuccess?.Invoke(new UpdateUserTitleDisplayNameResult { DisplayName = name });
+			Answer(onSuccess, new UpdateUserTitleDisplayNameResult { DisplayName = name });
 		}
 
 		public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> onSuccess, Action<PlayFabError> onError)
 		{
 			if (!LoggedIn(onError)) return;
 			foreach (var pair in request.Data) current.Data[pair.Key] = pair.Value;
-			onSuccess?.Invoke(new UpdateUserDataResult());
+			Answer(onSuccess, new UpdateUserDataResult());
 		}
 
 		public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> onSuccess, Action<PlayFabError> onError)
 		{
 			if (!LoggedIn(onError)) return;
 			var player = string.IsNullOrEmpty(request.PlayFabId) ? current : players.Find(p => p.Id == request.PlayFabId);
-			if (player == null) { onError?.Invoke(new PlayFabError { ErrorMessage = "player not found" }); return; }
+			if (player == null) { Answer(onError, new PlayFabError { ErrorMessage = "player not found" }); return; }
 			var data = new Dictionary<string, UserDataRecord>();
 			foreach (var pair in player.Data)
 				if (request.Keys == null || request.Keys.Contains(pair.Key)) data[pair.Key] = new UserDataRecord { Value = pair.Value };
-			onSuccess?.Invoke(new GetUserDataResult { Data = data });
+			Answer(onSuccess, new GetUserDataResult { Data = data });
 		}
 
 		public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> onSuccess, Action<PlayFabError> onError)
@@ -83,7 +91,7 @@ namespace PlayFab
 				int old;
 				current.Statistics[s.StatisticName] = current.Statistics.TryGetValue(s.StatisticName, out old) ? Math.Max(old, s.Value) : s.Value;
 			}
-			onSuccess?.Invoke(new UpdatePlayerStatisticsResult());
+			Answer(onSuccess, new UpdatePlayerStatisticsResult());
 		}
 
 		static List<PlayerLeaderboardEntry> Board(string statistic)
@@ -99,7 +107,7 @@ namespace PlayFab
 		{
 			if (!LoggedIn(onError)) return;
 			var board = Board(request.StatisticName).Skip(request.StartPosition).Take(request.MaxResultsCount ?? 10).ToList();
-			onSuccess?.Invoke(new GetLeaderboardResult { Leaderboard = board });
+			Answer(onSuccess, new GetLeaderboardResult { Leaderboard = board });
 		}
 
 		public static void GetLeaderboardAroundPlayer(GetLeaderboardAroundPlayerRequest request, Action<GetLeaderboardAroundPlayerResult> onSuccess, Action<PlayFabError> onError)
@@ -109,7 +117,7 @@ namespace PlayFab
 			int count = request.MaxResultsCount ?? 10;
 			int me = Math.Max(0, board.FindIndex(e => e.PlayFabId == current.Id));
 			int start = Math.Max(0, Math.Min(me - count / 2, board.Count - count));
-			onSuccess?.Invoke(new GetLeaderboardAroundPlayerResult { Leaderboard = board.Skip(start).Take(count).ToList() });
+			Answer(onSuccess, new GetLeaderboardAroundPlayerResult { Leaderboard = board.Skip(start).Take(count).ToList() });
 		}
 	}
 }

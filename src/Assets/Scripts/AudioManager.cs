@@ -41,7 +41,7 @@ public class AudioManager : MonoBehaviour {
 	Sound Find(string _name) {
 		Sound s = Array.Find(sounds, sound => sound.name == _name);
 		if(s == null) {
-			Debug.LogError("Sound: " + _name + " not found!");
+			Debug.Log("Sound: " + _name + " not found!");
 		}
 		return s;
 	}

@@ -5,8 +5,8 @@ public class IAPManager : MonoBehaviour, IStoreListener
 {
     public static string kProductIDNoAds = "no_ads";
 
-    private static IStoreController m_StoreController;
-    private static IExtensionProvider m_StoreExtensionProvider;
+    private IStoreController m_StoreController;
+    private IExtensionProvider m_StoreExtensionProvider;
 
     void Start()
     {

@@ -395,9 +395,6 @@ public class MainMenu : MonoBehaviour
 
         l_scores.SetActive(true);
 
-        l_scoreleft.SetActive(false);
-        l_scoreright.SetActive(false);
-
         scoreback.SetActive(true);
         nameback.SetActive(true);
 
@@ -582,6 +579,12 @@ public class MainMenu : MonoBehaviour
             System.TimeSpan t = System.DateTime.Now - System.Convert.ToDateTime(values.curDailyDate);
             if (t.TotalHours > 24.0f)
             {
+                values.curDailyDay++;
+                if (values.curDailyDay > 10)
+                {
+                    values.curDailyDay = 1;
+                }
+
                 if (values.curDailyDay == 1 || values.curDailyDay == 4 || values.curDailyDay == 8 || values.curDailyDay == 10)
                 {
                     values.curCoins += 3000;
@@ -592,12 +595,6 @@ public class MainMenu : MonoBehaviour
                 }
 
                 values.curDailyDate = System.DateTime.Now.ToString();
-
-                values.curDailyDay++;
-                if (values.curDailyDay > 10)
-                {
-                    values.curDailyDay = 1;
-                }
             }
         }
         values.canDailyReward = false;
