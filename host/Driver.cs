@@ -128,12 +128,20 @@ namespace Host
 		public string Show()
 		{
 			var sb = new StringBuilder();
-			sb.AppendLine("scene " + Engine.ActiveScene);
-			var shown = Engine.LiveObjects().Where(g => g.activeInHierarchy && Visible(g))
+			var camera = Camera.main;
+			var c = camera.transform.position;
+			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "scene {0}, camera ({1:0.##}, {2:0.##})", Engine.ActiveScene, c.x, c.y));
+			var shown = Engine.LiveObjects().Where(g => g.activeInHierarchy && Visible(g) && InView(camera, g.transform.position))
 				.OrderByDescending(g => Math.Round(g.transform.position.y, 1)).ThenBy(g => g.transform.position.x);
 			foreach (var g in shown) sb.AppendLine(Describe(g));
 			foreach (var label in GUI.labels) sb.AppendLine("  gui \"" + label + "\"");
 			return sb.ToString();
+		}
+
+		static bool InView(Camera camera, Vector3 p)
+		{
+			var c = camera.transform.position;
+			return Math.Abs(p.x - c.x) <= camera.orthographicSize * camera.aspect + 0.1f && Math.Abs(p.y - c.y) <= camera.orthographicSize + 0.1f;
 		}
 
 		static bool Visible(GameObject g)

@@ -52,7 +52,7 @@ namespace Host
 			for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.GetValue(c) != null
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(c) != null
 						|| f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) continue;
 					var type = f.FieldType;
 					if (type.IsArray && Art.Contains(type.GetElementType()))

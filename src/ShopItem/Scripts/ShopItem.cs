@@ -1266,7 +1266,7 @@ public class ShopItem : MonoBehaviour
                             ShopItem shitem = hit.transform.GetComponent<ShopItem>();
                             shitem.skanim.AnimationState.SetAnimation(8, "button_click", false);
                             shitem.SetItem(5, 2);
-                            shitem.hero4.UpdateItems(5);
+                            shitem.hero5.UpdateItems(5);
                         }
                     }
                 }
@@ -1410,7 +1410,7 @@ public class ShopItem : MonoBehaviour
                             ShopItem shitem = hit.transform.GetComponent<ShopItem>();
                             shitem.skanim.AnimationState.SetAnimation(8, "button_click", false);
                             shitem.SetItem(5, 3);
-                            shitem.hero4.UpdateItems(5);
+                            shitem.hero5.UpdateItems(5);
                         }
                     }
                 }
