@@ -66,6 +66,7 @@ namespace Host
 			// prefabs the run shows
 			cm.labels = SkeletonPrefab<Labels>("Labels");
 			cm.bigLabel = SkeletonPrefab<BigLabel>("BigLabel");
+			cm.bigLabel.Add<Labels>();
 			cm.coin_text_pf = SkeletonPrefab<CoinTextPop>("CoinTextPop");
 			cm.descInfoPrefab = SkeletonPrefab<DescInfo>("DescInfo");
 			cm.meteor = SkeletonPrefab<Meteor>("Meteor");

@@ -16,7 +16,6 @@ namespace Host
 			var m = g.Add<MainMenu>();
 			g.Add<IAPManager>();
 			g.Add<ManageScreen>();
-			g.Add<FPSDisplay>();
 			var t = g.transform;
 			Layout.Skeleton("skull", 0, 1.5f, t).Add<SkullAnim>();
 

@@ -37,6 +37,7 @@ namespace Host
 			g.Add<CanvasGroup>().alpha = 0f;
 			g.Add<GameValues>();
 			g.Add<PlayFabLogin>();
+			g.Add<FPSDisplay>();
 			var audio = g.Add<AudioManager>();
 			audio.sounds = new Sound[SoundNames.Length];
 			for (int i = 0; i < SoundNames.Length; i++)
