@@ -32,7 +32,7 @@ namespace Host
 			for (int i = 0, n = Math.Max(1, (int)Math.Round(seconds / Step)); i < n && !Engine.QuitRequested; i++) Frame();
 		}
 
-		/// <summary>The active object with that name that a touch can hit (else any active one with that name).</summary>
+		/// <summary>The active object with that name that a touch can hit (else any active one with that name); a touch reaches it only on screen.</summary>
 		public GameObject Find(string name)
 		{
 			var all = Engine.LiveObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
@@ -48,7 +48,7 @@ namespace Host
 		public bool Hold(string name, float seconds)
 		{
 			var g = Find(name);
-			if (g == null) return false;
+			if (g == null || !InView(Camera.main, g.transform.position)) return false;
 			var collider = g.GetComponent<BoxCollider2D>();
 			Touch(ScreenPoint(g.transform.position + (Vector3)(collider != null ? collider.offset : Vector2.zero)), seconds);
 			return true;

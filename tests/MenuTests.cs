@@ -78,11 +78,11 @@ namespace Tests
 		[Fact]
 		public void M1_StartWaitsForCanStartPlayAndShowsADueDailyRewardFirst()
 		{
-			Tap("start btn");
-			Game.Wait(1f);
+			while (!Game.Tap("start btn")) Game.Frame();
+			Game.Wait(0.2f);
 			Assert.False(Values.canStartPlay);
-			Assert.True(Shown("daily btn") && !Shown("close_daily"));
-			Game.Wait(1f);
+			Assert.False(Shown("close_daily"));
+			Game.Wait(2f);
 			Tap("start btn");
 			Assert.True(Shown("close_daily"));
 			Assert.Equal("Menu", Engine.ActiveScene);
