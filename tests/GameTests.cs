@@ -36,7 +36,16 @@ namespace Tests
 		[Fact]
 		public void G1_DealOpensEveryCardThenTheHeroMoves()
 		{
-			StartRun(1);
+			Random.InitState(7);
+			Game.Wait(2f);
+			Values.needTutorial = false;
+			Values.curDailyDate = System.DateTime.Now.ToString();
+			foreach (var button in new[] { "start btn", "Start Button", "DungeonButton" })
+			{
+				Tap(button);
+				Game.Wait(2f);
+			}
+			Assert.Equal("Game3x3", Engine.ActiveScene);
 			AssertDealt(3, 2, 4);
 			var (x, y, _) = Neighbour();
 			Put(x, y, CardManager.COINS_ID);
