@@ -13,9 +13,6 @@ namespace Tests
 	{
 		BaseCard Hero { get { return Card(Cards.playerx, Cards.playery); } }
 
-		/// <summary>The hero's neighbour on its column.</summary>
-		(int x, int y) Next() { return Cards.playerx > 0 ? (Cards.playerx - 1, Cards.playery) : (Cards.playerx + 1, Cards.playery); }
-
 		/// <summary>The hero's neighbour nearest the middle, so a spell there has the most cards around it.</summary>
 		(int x, int y) Inward() { return Cards.playery != 1 ? (Cards.playerx, 1) : Cards.playerx != 1 ? (1, 1) : (0, 1); }
 
@@ -28,7 +25,7 @@ namespace Tests
 		/// <summary>Puts a card of that type (with that value, if given) next to the hero, taps it and lets the move end.</summary>
 		void Take(int type, int value = -1)
 		{
-			var (x, y) = Next();
+			var (x, y, _) = Neighbour();
 			Put(x, y, type);
 			if (value >= 0) Card(x, y).setHP(value, false, false);
 			Step(x, y);
@@ -57,9 +54,9 @@ namespace Tests
 		void AssertHeroMovesOn()
 		{
 			Assert.True(Cards.canMove);
-			var next = Next();
+			var (x, y, _) = Neighbour();
 			Take(CardManager.COINS_ID);
-			Assert.Equal(next, (Cards.playerx, Cards.playery));
+			Assert.Equal((x, y), (Cards.playerx, Cards.playery));
 		}
 
 		[Fact]
@@ -187,7 +184,7 @@ namespace Tests
 		{
 			StartRun(1);
 			Cards.l_blockChance = 0;
-			var (x, y) = Next();
+			var (x, y, _) = Neighbour();
 			var hero = (Cards.playerx, Cards.playery);
 			Take(CardManager.BARREL_ID);
 			Assert.Equal(hero, (Cards.playerx, Cards.playery));
@@ -211,7 +208,7 @@ namespace Tests
 		public void G5_ChestLockWonOpensTheChest_LostCostsOneHPAndKeepsIt()
 		{
 			StartRun(1);
-			var (x, y) = Next();
+			var (x, y, _) = Neighbour();
 			Put(x, y, CardManager.CHEST1_ID);
 			var chest = Cards.cards[x, y];
 			Game.TapAt(Cards.cardPositions[x, y]);
@@ -242,7 +239,7 @@ namespace Tests
 		{
 			StartRun(1);
 			Cards.l_blockChance = 0;
-			var (x, y) = Next();
+			var (x, y, _) = Neighbour();
 			Put(x, y, CardManager.CHEST1_ID);
 			((ChestCard)Card(x, y)).isMimik = true;
 			Game.TapAt(Cards.cardPositions[x, y]);
@@ -256,7 +253,7 @@ namespace Tests
 			Take(CardManager.ARTEFACT_KEY_ID);
 			Assert.True(Cards.needKey && Values.artefact1);
 			Assert.NotNull(Game.Find("artefact_icon1"));
-			(x, y) = Next();
+			(x, y, _) = Neighbour();
 			Put(x, y, CardManager.CHEST2_ID);
 			var chest = Cards.cards[x, y];
 			Game.TapAt(Cards.cardPositions[x, y]);

@@ -21,12 +21,6 @@ namespace Tests
 			Assert.True(Cards.canPlay && Cards.canMove);
 		}
 
-		/// <summary>A neighbour of the hero on its column, and the swipe that moves there.</summary>
-		(int x, int y, string swipe) Neighbour()
-		{
-			return Cards.playerx > 0 ? (Cards.playerx - 1, Cards.playery, "up") : (Cards.playerx + 1, Cards.playery, "down");
-		}
-
 		void AssertHeroAt(int x, int y)
 		{
 			Assert.Equal((x, y), (Cards.playerx, Cards.playery));

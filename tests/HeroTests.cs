@@ -32,12 +32,10 @@ namespace Tests
 
 		int HeroHP { get { return Card(Cards.playerx, Cards.playery).value; } }
 
-		(int x, int y) Near() { return Cards.playerx > 0 ? (Cards.playerx - 1, Cards.playery) : (Cards.playerx + 1, Cards.playery); }
-
 		/// <summary>Puts a skeleton (with that HP, if given) next to the hero and taps it.</summary>
 		void Fight(int hp = 0, float wait = 2.5f)
 		{
-			var (x, y) = Near();
+			var (x, y, _) = Neighbour();
 			Put(x, y, CardManager.SKELETON1_ID);
 			if (hp > 0) Card(x, y).setHP(hp, false, false);
 			Game.TapAt(Cards.cardPositions[x, y]);
@@ -58,7 +56,7 @@ namespace Tests
 		/// <summary>Taps a full skill (and a skeleton next to the hero as its target); the board changes and the ring empties.</summary>
 		void UseSkill(int hero, int s, bool target)
 		{
-			var (x, y) = Near();
+			var (x, y, _) = Neighbour();
 			if (target) Put(x, y, CardManager.SKELETON1_ID);
 			var before = Board();
 			Assert.Equal(100f, (float)Skill(hero, s).fillCount);
@@ -169,7 +167,7 @@ namespace Tests
 				StartRun(1);
 				Values.pSkill6 = 1;
 				Values.chanceToRes = 100;
-				var (x, y) = Near();
+				var (x, y, _) = Neighbour();
 				Put(x, y, CardManager.ARTEFACT_HEART_ID);
 				Game.TapAt(Cards.cardPositions[x, y]);
 				Game.Wait(2f);
@@ -263,7 +261,7 @@ namespace Tests
 			StartRun(1);
 			var camera = Camera.main.transform;
 			var rest = camera.position;
-			var (x, y) = Near();
+			var (x, y, _) = Neighbour();
 			Put(x, y, CardManager.BARREL_ID);
 			Game.TapAt(Cards.cardPositions[x, y]);
 			float moved = 0;

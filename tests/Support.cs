@@ -64,6 +64,12 @@ namespace Tests
 			Game.Wait(1.5f);
 		}
 
+		/// <summary>A neighbour of the hero on its column, and the swipe that moves there.</summary>
+		protected (int x, int y, string swipe) Neighbour()
+		{
+			return Cards.playerx > 0 ? (Cards.playerx - 1, Cards.playery, "up") : (Cards.playerx + 1, Cards.playery, "down");
+		}
+
 		protected BaseCard Card(int x, int y) { return Cards.cards[x, y].GetComponent<BaseCard>(); }
 
 		protected string Track(int x, int y, int track)
