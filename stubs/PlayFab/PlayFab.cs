@@ -59,10 +59,8 @@ namespace PlayFab
 		public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> onSuccess, Action<PlayFabError> onError)
 		{
 			if (!LoggedIn(onError)) return;
-			var name = request.DisplayName ?? "";
-			if (name.Length < 3 || name.Length > 25) { Answer(onError, new PlayFabError { ErrorMessage = "display name must be 3 to 25 characters" }); return; }
-			current.DisplayName = name;
-			Answer(onSuccess, new UpdateUserTitleDisplayNameResult { DisplayName = name });
+			current.DisplayName = request.DisplayName;
+			Answer(onSuccess, new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
 		}
 
 		public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> onSuccess, Action<PlayFabError> onError)
