@@ -268,7 +268,7 @@ namespace Tests
 			for (int i = 0; i < 60; i++)
 			{
 				Game.Frame();
-				moved = Mathf.Max(moved, (camera.position - rest).magnitude);
+				moved = System.Math.Max(moved, (camera.position - rest).magnitude);
 			}
 			Assert.Contains("sound: Smash", Reports);
 			Assert.True(moved > 0.01f);

@@ -71,8 +71,6 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 
 		// A critically damped spring towards target, reaching it in about smoothTime.
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)

@@ -129,7 +129,6 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
 
 		public Transform parent { get { return parent_; } set { SetParent(value); } }
 		public void SetParent(Transform p)
@@ -140,7 +139,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 			position = world;
 		}
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public Vector3 position
 		{
@@ -176,7 +174,6 @@ namespace UnityEngine
 			var args = m.GetParameters().Length == 0 ? null : new[] { value };
 			return Engine.StartCoroutine(this, methodName, (IEnumerator)m.Invoke(this, args));
 		}
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, null, routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 	}
 

@@ -42,10 +42,15 @@ namespace UnityEngine
 		/// <summary>The host's touch for the next frame (screen pixels).</summary>
 		public static void SetTouch(Vector2 position, TouchPhase phase) { current = new[] { new Touch { position = position, phase = phase } }; }
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
+		internal static void Reset()
+		{
+			current = new Touch[0];
+			keysDown.Clear();
+		}
+
 		internal static void EndFrame()
 		{
 			keysDown.Clear();
-			if (Engine.ActiveScene == "") current = new Touch[0];
 			if (current.Length > 0 && current[0].phase == TouchPhase.Ended) current = new Touch[0];
 		}
 	}
