@@ -1,6 +1,7 @@
 // Jobs G7 to G10 in a run of "Game3x3": the special enemies, the bosses the countdown brings, artefacts and level-ups.
 using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -333,6 +334,40 @@ namespace Tests
 			Step();
 			Assert.False(Cards.isMeteorActive || Cards.waitFireArt);
 			Assert.True(Cards.canMove);
+		}
+
+		[Fact]
+		public void S5_BoughtKeyAndCrystalArtefacts_WorkInTheRunAsPickedUpOnes()
+		{
+			Game.Wait(3f);
+			Values.canDailyReward = false;
+			Values.needTutorial = false;
+			Values.curCoins = 5000;
+			Values.needGenerate = false;
+			(Values.slot1art, Values.slot2art, Values.slot3art) = (1, 12, 3);
+			Tap("start btn");
+			Game.Wait(2f);
+			Tap("Start Button");
+			Game.Wait(1f);
+			Tap("Artefact1Btn");
+			Tap("Artefact2Btn");
+			Tap("DungeonButton");
+			Game.Wait(4f);
+			Assert.Equal("Game3x3", Engine.ActiveScene);
+
+			// the key opens chests without the lock, more than one
+			var (x, y, swipe) = Neighbour();
+			for (int chest = 0; chest < 2; chest++)
+			{
+				Put(x, y, CardManager.CHEST1_ID);
+				Game.Swipe(swipe);
+				Game.Wait(2f);
+				Assert.Null(Game.Find("LockMiniGame(Clone)"));
+				Assert.NotEqual(CardManager.CHEST1_ID, Card(x, y).type);
+			}
+			// a crystal card is worth one more: 2..4 instead of 1..3
+			var values = Enumerable.Range(0, 12).Select(n => { Put(x, y, CardManager.CRYSTALS1_ID); return Card(x, y).value; }).ToList();
+			Assert.True(values.Min() >= 2 && values.Max() == 4, string.Join(",", values));
 		}
 
 		[Fact]

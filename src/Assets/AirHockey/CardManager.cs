@@ -642,6 +642,7 @@ public partial class CardManager : MonoBehaviour
         if (values.artefact1)
         {
             needKey = true;
+            keysCount = 5;
             values.a_art1 = true;
             if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 &&
                 values.a_art9 && values.a_art10 && values.a_art11 && values.a_art12 && values.a_art13 && values.a_art14 && values.a_art15 && values.a_art16
@@ -721,6 +722,7 @@ public partial class CardManager : MonoBehaviour
         if (values.artefact10)
         {
             canArtFire = true;
+            fireCount = 1;
             values.a_art10 = true;
             if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 &&
                 values.a_art9 && values.a_art10 && values.a_art11 && values.a_art12 && values.a_art13 && values.a_art14 && values.a_art15 && values.a_art16
@@ -742,6 +744,7 @@ public partial class CardManager : MonoBehaviour
         }
         if (values.artefact12)
         {
+            crystalCount = 1;
             values.a_art12 = true;
             if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 &&
                 values.a_art9 && values.a_art10 && values.a_art11 && values.a_art12 && values.a_art13 && values.a_art14 && values.a_art15 && values.a_art16
@@ -752,6 +755,7 @@ public partial class CardManager : MonoBehaviour
         }
         if (values.artefact13)
         {
+            lifestCount = 1;
             values.a_art13 = true;
             if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 &&
                 values.a_art9 && values.a_art10 && values.a_art11 && values.a_art12 && values.a_art13 && values.a_art14 && values.a_art15 && values.a_art16
@@ -773,6 +777,7 @@ public partial class CardManager : MonoBehaviour
         }
         if (values.artefact15)
         {
+            armorCount = 1;
             values.a_art15 = true;
             if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 &&
                 values.a_art9 && values.a_art10 && values.a_art11 && values.a_art12 && values.a_art13 && values.a_art14 && values.a_art15 && values.a_art16
@@ -783,6 +788,7 @@ public partial class CardManager : MonoBehaviour
         }
         if (values.artefact16)
         {
+            hppCount = 1;
             values.a_art16 = true;
             if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 &&
                 values.a_art9 && values.a_art10 && values.a_art11 && values.a_art12 && values.a_art13 && values.a_art14 && values.a_art15 && values.a_art16
