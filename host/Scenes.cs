@@ -11,7 +11,7 @@ namespace Host
 		static readonly string[] SoundNames = {
 			"Click", "Cash", "Magic", "Popup", "Throw", "Hit", "Coins", "Whoosh", "StrongHit", "Potion", "Wolf", "Rush",
 			"Electric", "valkSound", "Puff", "Fire", "Explosion", "Berserker", "Armor", "Sword", "Smash", "Shuffle", "Open",
-			"Locked", "Howl", "Goat", "Eating", "Crack", "Card", "MenuTheme", "GameTheme", "GameTheme2" };
+			"Locked", "Key", "Howl", "Goat", "Eating", "Crack", "Card", "MenuTheme", "GameTheme", "GameTheme2" };
 
 		public static void Register()
 		{

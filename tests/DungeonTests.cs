@@ -337,6 +337,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void G9_TheMeteorSparesACardStillSlidingIn_AndTheRunMovesOn()
+		{
+			StartWithHeroAt12();
+			MakeHeroStrong();
+			foreach (var (x, y) in new[] { (0, 0), (0, 1), (0, 2), (1, 0), (1, 1), (2, 0), (2, 1) }) Put(x, y, CardManager.COINS_ID);
+			Put(2, 2, CardManager.SKELETON1_ID);
+			var enemy = Card(2, 2);
+			enemy.setHP(1, false, false);
+			Cards.AddMeteor();
+			Game.Frame();
+			// the hero takes the coins above; the enemy slides up into its cell while the meteor falls on it
+			Game.Swipe("up");
+			Game.Wait(3f);
+			Assert.False(Cards.isMeteorActive);
+			Assert.Equal((1, 2, 1), (enemy.curx, enemy.cury, enemy.value));
+			Assert.True(Cards.canMove);
+			Step();
+		}
+
+		[Fact]
 		public void S5_BoughtKeyAndCrystalArtefacts_WorkInTheRunAsPickedUpOnes()
 		{
 			Game.Wait(3f);

@@ -226,6 +226,7 @@ namespace Tests
 			Game.TapAt(Cards.cardPositions[x, y]);
 			Game.Wait(0.5f);
 			PlayLock(true);
+			Assert.Contains("sound: Key", Reports);
 			Assert.Equal(0f, Time.timeScale);
 			Game.Wait(2f);
 			Assert.Equal(1f, Time.timeScale);

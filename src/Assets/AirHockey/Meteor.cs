@@ -12,23 +12,31 @@ public class Meteor : MonoBehaviour {
 
 	// "Calls down a meteor at random enemy"
 	void Start() {
+		target = PickTarget();
+		if(target != null) {
+			targetPos = CardManager.Instance.cardPositions[target.curx, target.cury];
+			transform.position = targetPos + fallFrom;
+		}
+	}
+
+	BaseCard PickTarget() {
 		CardManager cardManager = CardManager.Instance;
 		List<BaseCard> enemies = new List<BaseCard>();
 		for(int x = 0; x < cardManager.maxi; x++) {
 			for(int y = 0; y < cardManager.maxj; y++) {
-				if(cardManager.cards[x, y] != null && cardManager.slotsState[x, y]) {
-					BaseCard card = cardManager.cards[x, y].GetComponent<BaseCard>();
-					if(card != null && IsEnemy(card.type) && card.value > 0) {
-						enemies.Add(card);
-					}
+				if(cardManager.cards[x, y] != null && Rests(cardManager.cards[x, y].GetComponent<BaseCard>())) {
+					enemies.Add(cardManager.cards[x, y].GetComponent<BaseCard>());
 				}
 			}
 		}
-		if(enemies.Count > 0) {
-			target = enemies[Random.Range(0, enemies.Count)];
-			targetPos = cardManager.cardPositions[target.curx, target.cury];
-			transform.position = targetPos + fallFrom;
-		}
+		return enemies.Count > 0 ? enemies[Random.Range(0, enemies.Count)] : null;
+	}
+
+	// a live enemy that rests in its own cell, not one still sliding in
+	bool Rests(BaseCard card) {
+		CardManager cardManager = CardManager.Instance;
+		return card != null && IsEnemy(card.type) && card.value > 0 && !card.needMove
+			&& cardManager.cards[card.curx, card.cury] == card.gameObject && cardManager.slotsState[card.curx, card.cury];
 	}
 
 	bool IsEnemy(int _type) {
@@ -48,6 +56,12 @@ public class Meteor : MonoBehaviour {
 			if(fallCount < FALL_TIME) {
 				return;
 			}
+			// the target may have started sliding while the meteor fell
+			if(!Rests(target)) {
+				target = PickTarget();
+			}
+		}
+		if(target != null) {
 			AudioManager.instance.PlaySound("Explosion");
 			target.ReceiveDamage(target.value - CardManager.Instance.l_meteorDamage, target.curx, target.cury);
 		}
