@@ -162,50 +162,53 @@ namespace Tests
 		[Fact]
 		public void G14_DeathRevivesByPassiveThenHeartThenEndsWithResults_X2OnlyOnce()
 		{
-			try
-			{
-				StartRun(1);
-				Values.pSkill6 = 1;
-				Values.chanceToRes = 100;
-				var (x, y, _) = Neighbour();
-				Put(x, y, CardManager.ARTEFACT_HEART_ID);
-				Game.TapAt(Cards.cardPositions[x, y]);
-				Game.Wait(2f);
-				Assert.True(Cards.canRevive && Values.artefact2);
-				Assert.NotNull(Game.Find("artefact_icon2"));
+			StartRun(1);
+			Values.pSkill6 = 1;
+			Values.chanceToRes = 100;
+			var (x, y, _) = Neighbour();
+			Put(x, y, CardManager.ARTEFACT_HEART_ID);
+			Game.TapAt(Cards.cardPositions[x, y]);
+			Game.Wait(2f);
+			Assert.True(Cards.canRevive && Values.artefact2);
+			Assert.NotNull(Game.Find("artefact_icon2"));
 
-				Fight(30);
-				Assert.Equal(Card(Cards.playerx, Cards.playery).maxHP, HeroHP);
-				Assert.True(Cards.canRevive && Cards.canPlay);
-				Values.chanceToRes = 0;
-				Fight(30);
-				Assert.Equal(Card(Cards.playerx, Cards.playery).maxHP, HeroHP);
-				Assert.False(Cards.canRevive || Values.artefact2);
-				Assert.Null(Game.Find("artefact_icon2"));
-				Assert.Contains("sound: Crack", Reports);
-				Assert.Null(Game.Find("EndGameMenu(Clone)"));
+			Fight(30);
+			Assert.Equal(Card(Cards.playerx, Cards.playery).maxHP, HeroHP);
+			Assert.True(Cards.canRevive && Cards.canPlay);
+			Values.chanceToRes = 0;
+			Fight(30);
+			Assert.Equal(Card(Cards.playerx, Cards.playery).maxHP, HeroHP);
+			Assert.False(Cards.canRevive || Values.artefact2);
+			Assert.Null(Game.Find("artefact_icon2"));
+			Assert.Contains("sound: Crack", Reports);
+			Assert.Null(Game.Find("EndGameMenu(Clone)"));
 
-				Advertisement.SetAdReadyForTest(true);
-				Fight(30, 4f);
-				Assert.NotNull(Game.Find("EndGameMenu(Clone)"));
-				Assert.Null(Game.Find("card1(Clone)"));
-				int coins = Cards.curCoins, saved = Values.curCoins;
-				Assert.True(coins > 0);
-				Assert.Equal(Cards.cur_score.ToString(), Text("score"));
-				Assert.Equal(coins.ToString(), Text("goldEarned"));
-				Assert.Equal(1, Values.knightTotalDeaths);
-				Assert.Equal(Cards.cur_score, Values.knightMaxScore);
-				Assert.Equal(Cards.cur_score, Statistic("3x3_weeklyTop"));
-				Tap("x2_button");
-				Tap("x2_button");
-				Assert.Single(Reports, "ad shown: rewardedVideo");
-				Assert.Equal(saved + coins, Values.curCoins);
-				Assert.Equal((coins * 2).ToString(), Text("goldEarned"));
-				Tap("exit_button");
-				Game.Wait(2f);
-				Assert.Equal("SelectMenu", Engine.ActiveScene);
-			}
-			finally { Advertisement.SetAdReadyForTest(false); }
+			(x, y, _) = Neighbour();
+			Put(x, y, CardManager.CRYSTALS1_ID);
+			int crystals = Card(x, y).value;
+			Game.TapAt(Cards.cardPositions[x, y]);
+			Game.Wait(2f);
+			Fight(30, 4f);
+			Assert.NotNull(Game.Find("EndGameMenu(Clone)"));
+			Assert.Null(Game.Find("card1(Clone)"));
+			int coins = Cards.curCoins, saved = Values.curCoins, savedCrystals = Values.curCrystals;
+			Assert.True(coins > 0);
+			Assert.Equal(Cards.cur_score.ToString(), Text("score"));
+			Assert.Equal(coins.ToString(), Text("goldEarned"));
+			Assert.Equal(crystals.ToString(), Text("crystalsEarned"));
+			Assert.Equal(1, Values.knightTotalDeaths);
+			Assert.Equal(Cards.cur_score, Values.knightMaxScore);
+			Assert.Equal(Cards.cur_score, Statistic("3x3_weeklyTop"));
+			Tap("x2_button");
+			Tap("x2_button");
+			Assert.Single(Reports, "ad shown: rewardedVideo");
+			Assert.Equal((saved + coins, savedCrystals + crystals), (Values.curCoins, Values.curCrystals));
+			Assert.Equal(((coins * 2).ToString(), (crystals * 2).ToString()), (Text("goldEarned"), Text("crystalsEarned")));
+			Values.countToAd = 1; // the 4th exit brings the interstitial
+			Tap("exit_button");
+			Game.Wait(2f);
+			Assert.Equal("SelectMenu", Engine.ActiveScene);
+			Assert.Equal(("ad shown: video", 4), (Reports.Last(r => r.StartsWith("ad shown")), Values.countToAd));
 		}
 
 		/// <summary>EndGame adds the run's coins (15% more with the bonus), keeps the best records, and, logged in,
@@ -213,36 +216,31 @@ namespace Tests
 		[Fact]
 		public void EndGameAddsCoinsKeepsBestRecordsAndSubmitsStatistics()
 		{
-			try
-			{
-				StartRun(2, hero: 2);
-				Assert.True(SceneController.Instance.GetComponent<PlayFabLogin>().isLoginActive);
-				Values.curCoins = 1000;
-				Values.wolfMaxScore = 5;
-				Values.wolfMaxLvl = 9;
-				Values.bonusGold15 = true;
-				Values.NO_ADS = true;
-				Values.artefact2 = true;
-				Advertisement.SetAdReadyForTest(true);
-				Cards.curCoins = 200;
-				Cards.curCrystals = 7;
-				Cards.cur_score = 10;
-				Cards.EndGame(true);
-				Game.Wait(0.5f);
-				Assert.Equal(1230, Values.curCoins);
-				Assert.Equal(10 + 230 + 7, Values.wolfMaxScore);
-				Assert.Equal(9, Values.wolfMaxLvl);
-				Assert.Equal(230, Values.wolfGoldEarned);
-				Assert.Equal(7, Values.wolfCrystalsEarned);
-				Assert.False(Values.artefact2);
+			StartRun(2, hero: 2);
+			Assert.True(SceneController.Instance.GetComponent<PlayFabLogin>().isLoginActive);
+			Values.curCoins = 1000;
+			Values.wolfMaxScore = 5;
+			Values.wolfMaxLvl = 9;
+			Values.bonusGold15 = true;
+			Values.NO_ADS = true;
+			Values.artefact2 = true;
+			Cards.curCoins = 200;
+			Cards.curCrystals = 7;
+			Cards.cur_score = 10;
+			Cards.EndGame(true);
+			Game.Wait(0.5f);
+			Assert.Equal(1230, Values.curCoins);
+			Assert.Equal(10 + 230 + 7, Values.wolfMaxScore);
+			Assert.Equal(9, Values.wolfMaxLvl);
+			Assert.Equal(230, Values.wolfGoldEarned);
+			Assert.Equal(7, Values.wolfCrystalsEarned);
+			Assert.False(Values.artefact2);
 
-				Assert.Equal(247, Statistic("werewolfTop"));
-				Assert.Equal(247, Statistic("4x4_monthlyTop"));
-				Tap("x2_button");
-				Assert.Equal(1230 + 230, Values.curCoins);
-				Assert.DoesNotContain(Reports, r => r.StartsWith("ad shown"));
-			}
-			finally { Advertisement.SetAdReadyForTest(false); }
+			Assert.Equal(247, Statistic("werewolfTop"));
+			Assert.Equal(247, Statistic("4x4_monthlyTop"));
+			Tap("x2_button");
+			Assert.Equal(1230 + 230, Values.curCoins);
+			Assert.DoesNotContain(Reports, r => r.StartsWith("ad shown"));
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -135,6 +136,7 @@ namespace Tests
 		[Fact]
 		public void S4_DungeonButtonSavesAndStartsTheRun()
 		{
+			Advertisement.SetAdReadyForTest(false);
 			Enter(v => { v.curCoins = 1000; Fixed(v, 3, 9, 12); });
 			TapWait("Start Button", 1f);
 			Tap("Artefact1Btn");
@@ -164,11 +166,12 @@ namespace Tests
 			Assert.False(Values.canReroll);
 			Tap("RerollButton");
 			Assert.Equal(rolled, (Values.slot1art, Values.slot2art, Values.slot3art));
-			int price = Select.slot1p;
-			Assert.Equal(price.ToString(), Text("slot1Text"));
+			// slot 1 is the ad slot: no price, and the ad watched to the end gives its artefact for nothing
+			Assert.Equal("", Text("slot1Text"));
 			Tap("Artefact1Btn");
-			Assert.True(Values.slot1open);
-			Assert.Equal(3000 - price, Values.curCoins);
+			Assert.Single(Reports, "ad shown: rewardedVideo");
+			Assert.True(Values.slot1open && !Values.canAd);
+			Assert.Equal(3000, Values.curCoins);
 		}
 
 		static readonly int[] ArtefactPrices = { 1500, 2500, 750, 1000, 1500, 1500, 1500, 750, 2500, 1000, 1000, 2000, 2500, 750, 2000, 2000 };
@@ -176,6 +179,7 @@ namespace Tests
 		[Fact]
 		public void ArtefactPricesAndTheSingleReroll()
 		{
+			Advertisement.SetAdReadyForTest(false);
 			for (int first = 1; first <= 16; first += 3)
 			{
 				int a = first, b = Math.Min(first + 1, 16), c = Math.Min(first + 2, 16);
@@ -204,16 +208,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void FreeArtefactSlotOnlyWithNoAds()
+		public void WithNoAdReady_AFreeArtefactSlotOnlyWithNoAds()
 		{
+			Advertisement.SetAdReadyForTest(false);
 			Enter(v => { Fixed(v, 3, 9, 12); v.NO_ADS = true; v.curCoins = 0; });
 			TapWait("Start Button", 1f);
 			var free = new[] { 1, 2, 3 }.Single(n => Text("slot" + n + "Text") == "");
 			Tap("Artefact" + free + "Btn");
 			Assert.True(new[] { Values.artefact3, Values.artefact9, Values.artefact12 }[free - 1]);
 			Assert.False(Values.canAd);
+			Assert.DoesNotContain(Reports, r => r.StartsWith("ad shown"));
 			TapWait("UpButton", 1f);
-			Reenter(v => v.NO_ADS = false);
+			Reenter(v => { v.NO_ADS = false; v.canAd = true; });
 			Assert.Equal(2, new[] { 1, 2, 3 }.Count(n => Text("slot" + n + "Text") != ""));
 		}
 

@@ -21,6 +21,7 @@ namespace Tests
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 			Engine.Report = Reports.Add;
 			PlayFab.PlayFabClientAPI.ResetForTest();
+			UnityEngine.Advertisements.Advertisement.SetAdReadyForTest(true);
 		}
 
 		/// <summary>The running game, started at "Menu" on first use.</summary>

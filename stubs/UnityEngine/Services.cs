@@ -1,6 +1,6 @@
 // Stand-in for Unity's SceneManagement, JsonUtility and services (Advertisements, Analytics, Purchasing),
-// and the imported-only namespaces: written for this project, not Unity's code. Ads answer "no ad" and the store
-// answers "unpaid" unless a test's own call says otherwise.
+// and the imported-only namespaces: written for this project, not Unity's code. An ad is ready and watched to the end
+// unless a test's own call takes it away; the store answers "unpaid" unless a test's own call says otherwise.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -40,8 +40,8 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		static bool adReady;
-		/// <summary>For a test's own call only: makes an ad ready, and watched to the end when shown.</summary>
+		static bool adReady = true;
+		/// <summary>For a test's own call only: makes no ad ready (false), or an ad ready again, watched to the end when shown.</summary>
 		public static void SetAdReadyForTest(bool ready) { adReady = ready; }
 		public static void Initialize(string gameId) { }
 		public static bool IsReady(string placementId) { return adReady; }
