@@ -292,18 +292,5 @@ namespace Tests
 			Tap("credits btn");
 			Assert.DoesNotContain(Reports, r => r.StartsWith("music:") || r.StartsWith("sound:"));
 		}
-
-		[Fact]
-		public void X1_SavedProgressIsCopiedToTheCloudAfterLogin()
-		{
-			Ready();
-			Assert.True(SceneController.Instance.GetComponent<PlayFabLogin>().isLoginActive);
-			Values.curCoins = 4321;
-			Values.SaveData();
-			string json = null;
-			PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => json = r.Data["gameData"].Value, null);
-			Game.Frame();
-			Assert.Equal(4321, JsonUtility.FromJson<GameData>(json).curCoins);
-		}
 	}
 }

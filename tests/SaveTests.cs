@@ -1,4 +1,5 @@
-// X1: progress saved by GameValues to data.json and data2.json comes back in a fresh start.
+// X1: progress saved by GameValues to data.json and data2.json comes back in a fresh start; the cloud copy made while
+// logged in to PlayFab comes back when both files are gone.
 using System.IO;
 using Host;
 using UnityEngine;
@@ -40,6 +41,19 @@ namespace Tests
 		{
 			SaveProgress();
 			File.Delete(Path.Combine(DataDir, "data.json"));
+			AssertLoadedInFreshStart();
+		}
+
+		[Fact]
+		public void WithBothFilesGoneTheCloudCopyComesBackAtLogin()
+		{
+			Game.Wait(0.5f);
+			Assert.True(SceneController.Instance.GetComponent<PlayFabLogin>().isLoginActive);
+			SaveProgress();
+			File.Delete(Path.Combine(DataDir, "data.json"));
+			File.Delete(Path.Combine(DataDir, "data2.json"));
+			// a new start: the server is read back from its file
+			PlayFab.PlayFabClientAPI.ResetForTest();
 			AssertLoadedInFreshStart();
 		}
 	}

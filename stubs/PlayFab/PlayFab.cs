@@ -1,9 +1,12 @@
 // Stand-in for the PlayFab client SDK and its game server: accounts, display names, user data, statistics and
-// leaderboards, kept in memory for the program's run and answered from what was stored.
+// leaderboards, answered from what was stored. The server keeps its players in playfab.json in the data folder
+// (beside data.json): read when first used, written after each change.
 // Answers arrive at the start of the next frame, as a server's do. Statistics aggregate by maximum, as a leaderboard that keeps each player's best. Written for this project, not PlayFab's code.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using PlayFab.ClientModels;
 
 namespace PlayFab
@@ -19,15 +22,29 @@ namespace PlayFab
 		class Player
 		{
 			public string Id, CustomId, DisplayName;
-			public readonly Dictionary<string, string> Data = new Dictionary<string, string>();
-			public readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
+			public Dictionary<string, string> Data = new Dictionary<string, string>();
+			public Dictionary<string, int> Statistics = new Dictionary<string, int>();
 		}
 
-		static readonly List<Player> players = new List<Player>();
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+		static List<Player> stored;
 		static Player current;
 
-		/// <summary>For a test's own call only: a fresh server with no players.</summary>
-		public static void ResetForTest() { players.Clear(); current = null; }
+		static string FilePath { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "playfab.json"); } }
+
+		static List<Player> players
+		{
+			get
+			{
+				if (stored == null) stored = File.Exists(FilePath) ? JsonSerializer.Deserialize<List<Player>>(File.ReadAllText(FilePath), options) : new List<Player>();
+				return stored;
+			}
+		}
+
+		static void Store() { File.WriteAllText(FilePath, JsonSerializer.Serialize(players, options)); }
+
+		/// <summary>For a test's own call only: forgets the server in memory and logs out; the next call reads the data folder's file.</summary>
+		public static void ResetForTest() { stored = null; current = null; }
 
 		static void Answer<T>(Action<T> callback, T result)
 		{
@@ -45,7 +62,13 @@ namespace PlayFab
 			var player = players.Find(p => p.CustomId == request.CustomId);
 			if (player == null && !request.CreateAccount) { Answer(onError, new PlayFabError { ErrorMessage = "account not found" }); return; }
 			bool created = player == null;
-			if (created) players.Add(player = new Player { Id = (players.Count + 1).ToString("X16"), CustomId = request.CustomId });
+			if (created)
+			{
+				int n = players.Count + 1;
+				while (players.Exists(p => p.Id == n.ToString("X16"))) n++;
+				players.Add(player = new Player { Id = n.ToString("X16"), CustomId = request.CustomId });
+				Store();
+			}
 			current = player;
 			Answer(onSuccess, new LoginResult { PlayFabId = player.Id, NewlyCreated = created });
 		}
@@ -60,6 +83,7 @@ namespace PlayFab
 		{
 			if (!LoggedIn(onError)) return;
 			current.DisplayName = request.DisplayName;
+			Store();
 			Answer(onSuccess, new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
 		}
 
@@ -67,6 +91,7 @@ namespace PlayFab
 		{
 			if (!LoggedIn(onError)) return;
 			foreach (var pair in request.Data) current.Data[pair.Key] = pair.Value;
+			Store();
 			Answer(onSuccess, new UpdateUserDataResult());
 		}
 
@@ -89,6 +114,7 @@ namespace PlayFab
 				int old;
 				current.Statistics[s.StatisticName] = current.Statistics.TryGetValue(s.StatisticName, out old) ? Math.Max(old, s.Value) : s.Value;
 			}
+			Store();
 			Answer(onSuccess, new UpdatePlayerStatisticsResult());
 		}
 
