@@ -24,8 +24,9 @@ public class Meteor : MonoBehaviour {
 		List<BaseCard> enemies = new List<BaseCard>();
 		for(int x = 0; x < cardManager.maxi; x++) {
 			for(int y = 0; y < cardManager.maxj; y++) {
-				if(cardManager.cards[x, y] != null && Rests(cardManager.cards[x, y].GetComponent<BaseCard>())) {
-					enemies.Add(cardManager.cards[x, y].GetComponent<BaseCard>());
+				BaseCard card = cardManager.cards[x, y] != null ? cardManager.cards[x, y].GetComponent<BaseCard>() : null;
+				if(Rests(card)) {
+					enemies.Add(card);
 				}
 			}
 		}
