@@ -40,6 +40,11 @@ namespace Tests
 		public void WithoutDataJsonLoadsFromTheSecondCopy()
 		{
 			SaveProgress();
+			// a broken data.json, and no cloud copy to fall back on
+			File.WriteAllText(Path.Combine(DataDir, "data.json"), "{\"curCoins\":");
+			File.Delete(Path.Combine(DataDir, "playfab.json"));
+			PlayFab.PlayFabClientAPI.ResetForTest();
+			AssertLoadedInFreshStart();
 			File.Delete(Path.Combine(DataDir, "data.json"));
 			AssertLoadedInFreshStart();
 		}

@@ -792,6 +792,21 @@ public class GameValues : MonoBehaviour {
 		{
 			Debug.Log(e);
 			gameData=new GameData();
+			try
+			{
+				if(_loadFilePath!=path2 && File.Exists(path2))
+				{
+					gameData=JsonUtility.FromJson<GameData>(File.ReadAllText(path2));
+				}
+			}
+			catch(Exception e2)
+			{
+				Debug.Log(e2);
+			}
+			if(gameData==null)
+			{
+				gameData=new GameData();
+			}
 		}
 
 		SetData(gameData);
