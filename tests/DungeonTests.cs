@@ -1,6 +1,7 @@
 // Jobs G7 to G10 in a run of "Game3x3": the special enemies, the bosses the countdown brings, artefacts and level-ups.
 using System;
 using System.Linq;
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -442,6 +443,17 @@ namespace Tests
 			Assert.Null(Game.Find("Lvlupmenu(Clone)"));
 			Assert.Equal(damage + 2, skill.damage);
 			Step();
+		}
+
+		[Fact]
+		public void G10_TheLevelUpMenuShowsHeroFivesSkillInTheGamesLanguage()
+		{
+			Values.cur_lang = "ua";
+			StartRun(1, hero: 5);
+			Cards.ReceiveExp(100);
+			Step();
+			float text = Game.Find("Lvlupmenu(Clone)").GetComponent<SkeletonAnimation>().AnimationState.GetCurrent(3).TrackTime;
+			Assert.InRange(text, 23f / 30, 46f / 30);
 		}
 	}
 }

@@ -772,7 +772,7 @@ public class Lvlupmenu : MonoBehaviour
                 else if (CardManager.Instance.currentHero == 5)
                 {
                     track5.TrackTime = 19.6f / 30.0f;
-                    track3.TrackTime = 16.6f / 30.0f;
+                    track3.TrackTime = right16;
                     track7.TrackTime = 1.6f / 30.0f;
                 }
             }
@@ -805,7 +805,7 @@ public class Lvlupmenu : MonoBehaviour
                 else if (CardManager.Instance.currentHero == 5)
                 {
                     track5.TrackTime = 19.6f / 30.0f;
-                    track3.TrackTime = 3.6f / 30.0f;
+                    track3.TrackTime = right3;
                     track7.TrackTime = 0.0f / 30.0f;
                 }
             }
@@ -842,7 +842,7 @@ public class Lvlupmenu : MonoBehaviour
                 else if (CardManager.Instance.currentHero == 5)
                 {
                     track5.TrackTime = 20.6f / 30.0f;
-                    track3.TrackTime = 20.6f / 30.0f;
+                    track3.TrackTime = right20;
                     track7.TrackTime = 1.6f / 30.0f;
                 }
             }
@@ -875,7 +875,7 @@ public class Lvlupmenu : MonoBehaviour
                 else if (CardManager.Instance.currentHero == 5)
                 {
                     track5.TrackTime = 20.6f / 30.0f;
-                    track3.TrackTime = 7.6f / 30.0f;
+                    track3.TrackTime = right7;
                     track7.TrackTime = 0.0f / 30.0f;
                 }
             }
@@ -912,7 +912,7 @@ public class Lvlupmenu : MonoBehaviour
                 else if (CardManager.Instance.currentHero == 5)
                 {
                     track5.TrackTime = 21.6f / 30.0f;
-                    track3.TrackTime = 13.6f / 30.0f;
+                    track3.TrackTime = right13;
                     track7.TrackTime = 1.6f / 30.0f;
                 }
             }
@@ -945,7 +945,7 @@ public class Lvlupmenu : MonoBehaviour
                 else if (CardManager.Instance.currentHero == 5)
                 {
                     track5.TrackTime = 21.6f / 30.0f;
-                    track3.TrackTime = 0.0f / 30.0f;
+                    track3.TrackTime = right0;
                     track7.TrackTime = 0.0f / 30.0f;
                 }
             }
