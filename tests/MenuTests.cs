@@ -185,6 +185,14 @@ namespace Tests
 			Tap("score x btn");
 			Game.Wait(3f);
 			Assert.True(Shown("start btn") && !Shown("findMe"));
+			// closed on the second page, it opens again at the top
+			OpenScores();
+			Tap("score_right");
+			Assert.Equal("rival5", TextOf("name0"));
+			Tap("score x btn");
+			Game.Wait(3f);
+			OpenScores();
+			Assert.Equal("rival20", TextOf("name0"));
 		}
 
 		[Fact]

@@ -468,6 +468,7 @@ public class MainMenu : MonoBehaviour
         values.canLeaderboards = true;
 
         curscoremode = "3x3_daily";
+        cur_page = 0;
 
         ClearScore();
 
