@@ -202,6 +202,13 @@ namespace Tests
 			Assert.Equal(ArtefactPrices[rolled[1] - 1], Select.slot2p);
 			Tap("RerollButton");
 			Assert.Equal(rolled, new[] { Values.slot1art, Values.slot2art, Values.slot3art });
+			// with slot 1 bought, slots 2 and 3 never roll the same artefact
+			for (int i = 0; i < 30; i++)
+			{
+				Values.canReroll = true;
+				Tap("RerollButton");
+				Assert.Equal(3, new[] { Values.slot1art, Values.slot2art, Values.slot3art }.Distinct().Count());
+			}
 			TapWait("UpButton", 1f);
 			Tap("BackButton");
 			Assert.False(Saved().canReroll);

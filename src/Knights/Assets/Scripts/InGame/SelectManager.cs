@@ -98,7 +98,7 @@ public partial class SelectManager : MonoBehaviour
                         else
                             sr3 = true;
                 }
-                else
+                else if (!sr2 || newStuff3 != newStuff2)
                     sr3 = true;
         }
 
