@@ -29,7 +29,7 @@ public class SheepCard : BaseCard
         var newTrack2 = sheepAnim.AnimationState.SetAnimation(3, "numbers", false);
         newTrack2.TimeScale = 0.0f;
 
-        setHP((int)value, false, false);
+        setHP(value, false, false);
 
         sheepAnim.AnimationState.Complete += delegate (Spine.TrackEntry _track)
         {
@@ -251,7 +251,7 @@ public class TrapCard : BaseCard
         var newTrack2 = trapAnim.AnimationState.SetAnimation(3, "numbers", false);
         newTrack2.TimeScale = 0.0f;
 
-        setHP((int)value, false, false);
+        setHP(value, false, false);
 
         trapAnim.AnimationState.Event += HandleEvent;
 
@@ -560,8 +560,8 @@ public class ValkyrieCard : BaseCard
         newTrack6.TimeScale = 0.0f;
         newTrack6.TrackTime = (armor / (float)maxArmor) * 100 / 30.0f;
 
-        setHP((int)value, false, true);
-        setArmor((int)armor); //To correct bar
+        setHP(value, false, true);
+        setArmor(armor); //To correct bar
 
         heroAnim.AnimationState.Event += HandleEvent;
 
@@ -634,14 +634,14 @@ public class ValkyrieCard : BaseCard
 
     public override void setHP(int _value, bool _dmg = true, bool _armor = true)
     {
-        int dmg = (int)value - _value;
+        int dmg = value - _value;
         if (armor > 0 && _dmg && _armor)
         {
 			
             int newArmor = armor - dmg;
             setArmor(newArmor);
             if (newArmor < 0)
-                setHP((int)value + newArmor);
+                setHP(value + newArmor);
             return;
         }
 		
@@ -681,7 +681,7 @@ public class ValkyrieCard : BaseCard
 
     public override void setArmor(int _value)
     {
-        int dmg = (int)armor - _value;
+        int dmg = armor - _value;
         if (dmg > armor)
         {
             dmg = armor;
@@ -763,8 +763,8 @@ public class ValkyrieCard : BaseCard
                 track3.TrackTime = (armor / (float)maxArmor) * 100 / 30.0f;
 
 
-                setHP((int)value, false, true);
-                setArmor((int)armor); //To correct bar
+                setHP(value, false, true);
+                setArmor(armor); //To correct bar
             }
             else
             {
@@ -837,14 +837,14 @@ public class ValkyrieCard : BaseCard
                                                 if (!cardManager.poisonProtection)
                                                 {
                                                     cardManager.ShowLabels(1, true, curx, cury, false);
-                                                    int _value = (int)value - 1;
+                                                    int _value = value - 1;
                                                     if (_value <= 1)
                                                     {
                                                         _value = 1;
                                                     }
                                                     setHP(_value, true, false);
                                                 }
-                                                bCrd.setHP((int)bCrd.value + 1, false, false);
+                                                bCrd.setHP(bCrd.value + 1, false, false);
                                                 cardManager.ShowLabels(1, false, bCrd.curx, bCrd.cury, false);
                                             }
                                         }
@@ -876,11 +876,11 @@ public class ValkyrieCard : BaseCard
                         showNumbs = true;
                         if(cardManager.extraFood)
                         {
-                            setHP((int)value + 2, false, true);
+                            setHP(value + 2, false, true);
                         }
                         else
                         {
-                            setHP((int)value + 1, false, true);
+                            setHP(value + 1, false, true);
                         }
                         cardManager.healCount--;
                         if (cardManager.healCount == 2)
@@ -916,7 +916,7 @@ public class ValkyrieCard : BaseCard
                         if(!cardManager.poisonProtection)
                         {
                             showPoisonNumbs = true;
-                            int _value = (int)value - cardManager.poisonDamage;
+                            int _value = value - cardManager.poisonDamage;
                             if (_value < 1)
                             {
                                 showPoisonNumbs = false;
@@ -958,7 +958,7 @@ public class ValkyrieCard : BaseCard
                         needls = false;
                         if(value > 0 && value < maxHP && cardManager.lifestCount > 0)
                         {
-                            setHP((int)value + cardManager.lifestCount, false, true);
+                            setHP(value + cardManager.lifestCount, false, true);
                             cardManager.ShowLabelsInst(cardManager.lifestCount, false, curx, cury, false);
                         }
                     }

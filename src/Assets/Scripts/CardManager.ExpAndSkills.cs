@@ -10,14 +10,14 @@ public partial class CardManager : MonoBehaviour
         if (currentLevel >= 20)
             return;
 
-        curEXP += exp + (int)(exp * ((float)globalExpBonus / 100f));
+        curEXP += exp + (int)(exp * (globalExpBonus / 100f));
 
         if (currentHero == 2 && !(cards[playerx, playery].GetComponent<BaseCard>() as Hero2Card).switchWolf)
             curEXP += 5;
 
         if (curEXP >= maxEXP)
         {
-            GameObject labelinst = (GameObject)Instantiate(lvluplabel, cardPositions[playerx, playery], Quaternion.identity);
+            GameObject labelinst = Instantiate(lvluplabel, cardPositions[playerx, playery], Quaternion.identity);
 
             if (cards[playerx, playery].GetComponent<BaseCard>().value > 0 || canRevive)
                 needLvlUp = true;

@@ -420,7 +420,7 @@ public partial class CardManager : MonoBehaviour{
 						if(currentHero != 4) {
 							baseCard.setArmor(baseCard.armor+3);
 						} else {
-							int addHP = (int)((float)curValue*l_hpToArmor);
+							int addHP = (int)(curValue*l_hpToArmor);
 							if(addHP < 1) { addHP = 1; }
 							baseCard.setHP(baseCard.value+addHP, false, false);
 						}
@@ -572,7 +572,7 @@ public partial class CardManager : MonoBehaviour{
 					if(currentHero != 4) {
 						baseCard.setArmor(baseCard.armor+Random.Range(1,baseCard.maxArmor)); 
 					} else {
-						int bonushp = (int)((float)Random.Range(1,baseCard.maxHP)*l_hpToArmor);
+						int bonushp = (int)(Random.Range(1,baseCard.maxHP)*l_hpToArmor);
 						baseCard.setHP(baseCard.value+bonushp, false, false);
 					} 
 				} else {
@@ -581,7 +581,7 @@ public partial class CardManager : MonoBehaviour{
 					} else if(currentHero != 4) { 
 						baseCard.setArmor(baseCard.armor+curValue); 
 					} else {
-						int bonushp = (int)((float)curValue*l_hpToArmor);
+						int bonushp = (int)(curValue*l_hpToArmor);
 						if(bonushp < 1) { bonushp = 1; }
 						baseCard.setHP(baseCard.value+bonushp, false, false);
 					}
@@ -1002,7 +1002,7 @@ public partial class CardManager : MonoBehaviour{
 							int type = card.type;
 							if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 								Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx, baseCard.cury-1];
-								int newvalue = card.value - (int)((float)card.value*bonusAtk);
+								int newvalue = card.value - (int)(card.value*bonusAtk);
 								if(newvalue == card.value) { newvalue = card.value - 1; }
 								if(newvalue <= 0) { newvalue = 1; }
 								card.setHP(newvalue, false, false);
@@ -1013,7 +1013,7 @@ public partial class CardManager : MonoBehaviour{
 						int type = card.type;
 						if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 							Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx, baseCard.cury+1];
-							int newvalue = card.value - (int)((float)card.value*bonusAtk);
+							int newvalue = card.value - (int)(card.value*bonusAtk);
 							if(newvalue == card.value) { newvalue = card.value - 1; }
 							if(newvalue <= 0) { newvalue = 1; }
 							card.setHP(newvalue, false, false);
@@ -1028,7 +1028,7 @@ public partial class CardManager : MonoBehaviour{
 							int type = card.type;
 							if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 								Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx-1, baseCard.cury];
-								int newvalue = card.value - (int)((float)card.value*bonusAtk);
+								int newvalue = card.value - (int)(card.value*bonusAtk);
 								if(newvalue == card.value) { newvalue = card.value - 1; }
 								if(newvalue <= 0) { newvalue = 1; }
 								card.setHP(newvalue, false, false);
@@ -1039,7 +1039,7 @@ public partial class CardManager : MonoBehaviour{
 						int type = card.type;
 						if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 							Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx+1, baseCard.cury];
-							int newvalue = card.value - (int)((float)card.value*bonusAtk);
+							int newvalue = card.value - (int)(card.value*bonusAtk);
 							if(newvalue == card.value) { newvalue = card.value - 1; }
 							if(newvalue <= 0) { newvalue = 1; }
 							card.setHP(newvalue, false, false);

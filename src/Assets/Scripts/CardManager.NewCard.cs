@@ -24,7 +24,7 @@ public partial class CardManager : MonoBehaviour
         {
             if (currentHero == 1)
             {
-                newCard = (GameObject)Instantiate(card1, _pos, new Quaternion(0, 0, 0, 1));
+                newCard = Instantiate(card1, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
                 card.value = MONSTER_EYE_ID;
                 card.maxHP = MONSTER_EYE_ID;
@@ -61,7 +61,7 @@ public partial class CardManager : MonoBehaviour
             }
             else if (currentHero == 2)
             {
-                newCard = (GameObject)Instantiate(hero2, _pos, new Quaternion(0, 0, 0, 1));
+                newCard = Instantiate(hero2, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
                 card.value = MONSTER_EYE_ID;
                 card.maxHP = MONSTER_EYE_ID;
@@ -98,7 +98,7 @@ public partial class CardManager : MonoBehaviour
             }
             else if (currentHero == 3)
             {
-                newCard = (GameObject)Instantiate(hero3, _pos, new Quaternion(0, 0, 0, 1));
+                newCard = Instantiate(hero3, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
                 card.value = MONSTER_EYE_ID;
                 card.maxHP = MONSTER_EYE_ID;
@@ -139,7 +139,7 @@ public partial class CardManager : MonoBehaviour
             }
             else if (currentHero == 4)
             {
-                newCard = (GameObject)Instantiate(hero4, _pos, new Quaternion(0, 0, 0, 1));
+                newCard = Instantiate(hero4, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
                 card.value = ARMOR2_ID;
                 card.maxHP = ARMOR2_ID;
@@ -176,7 +176,7 @@ public partial class CardManager : MonoBehaviour
             }
             else if (currentHero == 5)
             {
-                newCard = (GameObject)Instantiate(valkyriePrafab, _pos, new Quaternion(0, 0, 0, 1));
+                newCard = Instantiate(valkyriePrafab, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
                 card.value = MONSTER_EYE_ID;
                 card.maxHP = MONSTER_EYE_ID;
@@ -217,14 +217,14 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле бочек
         else if (_type == 2)
         {
-            newCard = (GameObject)Instantiate(barrel1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(barrel1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле монет
         else if (_type == 3)
         {
-            newCard = (GameObject)Instantiate(coins1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(coins1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 4);
         }
@@ -232,14 +232,14 @@ public partial class CardManager : MonoBehaviour
         //внеесение на поле книги
         else if (_type == BOOK_ID)
         {
-            newCard = (GameObject)Instantiate(book, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(book, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле 1-ого потиона
         else if (_type == 4)
         {
-            newCard = (GameObject)Instantiate(hpPotion1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(hpPotion1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(2, 5);
             card.value += hppCount;
@@ -252,7 +252,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле ловушки
         else if (_type == 5)
         {
-            newCard = (GameObject)Instantiate(trap1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(trap1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 1);
             if (currentLevel > 3)
@@ -284,7 +284,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 2-ого монстра
         else if (_type == 6)
         {
-            newCard = (GameObject)Instantiate(card2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(card2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 6)
@@ -304,7 +304,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле  3 - ого монстра
         else if (_type == IMP_ENEMY_ID)
         {
-            newCard = (GameObject)Instantiate(imp_enemy_pf, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(imp_enemy_pf, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 6)
@@ -323,7 +323,7 @@ public partial class CardManager : MonoBehaviour
 
         else if (_type == CRYSTAL_ENEMY_ID)
         {
-            newCard = (GameObject)Instantiate(crystal_enemy_pf, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(crystal_enemy_pf, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
             if (card.value > BEE_NEST)
@@ -335,7 +335,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ого мимика
         else if (_type == CHESTENEMY_ID)
         {
-            newCard = (GameObject)Instantiate(chestenemy, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(chestenemy, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
             if (card.value > POISON_TRAP_ID)
@@ -347,7 +347,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 4-ого монстра
         else if (_type == GOBLIN1_ID)
         {
-            newCard = (GameObject)Instantiate(goblin1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(goblin1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 3)
@@ -371,7 +371,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 5-ого монстра
         else if (_type == 7)
         {
-            newCard = (GameObject)Instantiate(card3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(card3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
 
@@ -393,7 +393,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1 - ого босса
         else if (_type == 8)
         {
-            newCard = (GameObject)Instantiate(boss1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(boss1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3 + bonusBossHP + gm2bonus, 7 + bonusBossHP + gm2bonus);
             if (card.value > 99)
@@ -405,7 +405,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 2 - ого босса
         else if (_type == BOSS_GOBLIN_ID)
         {
-            newCard = (GameObject)Instantiate(boss_goblin_pf, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(boss_goblin_pf, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3 + bonusBossHP + gm2bonus, 7 + bonusBossHP + gm2bonus);
             if (card.value > 99)
@@ -417,7 +417,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 3 - ого босса
         else if (_type == BOSS5_ID)
         {
-            newCard = (GameObject)Instantiate(boss5, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(boss5, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3 + bonusBossHP + gm2bonus, 6 + bonusBossHP + gm2bonus);
             if (card.value > 99)
@@ -429,7 +429,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ого щита
         else if (_type == 9)
         {
-            newCard = (GameObject)Instantiate(shield1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(shield1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 5);
             card.value += armorCount;
@@ -442,7 +442,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 6-ого монстра
         else if (_type == MONSTER_EYE_ID)
         {
-            newCard = (GameObject)Instantiate(unit4, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(unit4, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 5 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 3)
@@ -466,7 +466,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 7 - ого монстра
         else if (_type == SPIDER_ID)
         {
-            newCard = (GameObject)Instantiate(unit5, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(unit5, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
 
@@ -487,7 +487,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ого огня, нанесет урон монстрам
         else if (_type == FIRE_SPELL_ID)
         {
-            newCard = (GameObject)Instantiate(fire1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(fire1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 2 + bonusEnemyHP + gm2bonus);
             if (card.value > POISON_TRAP_ID)
@@ -499,28 +499,28 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ого сундука
         else if (_type == CHEST1_ID)
         {
-            newCard = (GameObject)Instantiate(chest1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(chest1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле алтаря
         else if (_type == ALTAR_ID)
         {
-            newCard = (GameObject)Instantiate(altar, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(altar, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле 2-ого сундука
         else if (_type == CHEST2_ID)
         {
-            newCard = (GameObject)Instantiate(chest2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(chest2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесенение на поле 1-ого энергии, восстановит игроку здоровье
         else if (_type == ENERGY_SPELL_ID)
         {
-            newCard = (GameObject)Instantiate(energy1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(energy1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 2 + bonusEnemyHP + gm2bonus);
             if (card.value > POISON_TRAP_ID)
@@ -532,7 +532,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 2-ого щита
         else if (_type == ARMOR2_ID)
         {
-            newCard = (GameObject)Instantiate(shield2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(shield2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 5);
             card.value += armorCount;
@@ -545,7 +545,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 2-ого потиона
         else if (_type == HP_POTION2_ID)
         {
-            newCard = (GameObject)Instantiate(hpPotion2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(hpPotion2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3, 6);
             card.value += hppCount;
@@ -558,35 +558,35 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ой бомбы
         else if (_type == BOMB_ID)
         {
-            newCard = (GameObject)Instantiate(bomb1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(bomb1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле 1-ой еды
         else if (_type == FOOD1_ID)
         {
-            newCard = (GameObject)Instantiate(food1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(food1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле 2-ой еды
         else if (_type == FOOD2_ID)
         {
-            newCard = (GameObject)Instantiate(food2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(food2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле 3-ой еды
         else if (_type == FOOD3_ID)
         {
-            newCard = (GameObject)Instantiate(food3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(food3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле Ловушки с ядом
         else if (_type == POISON_TRAP_ID)
         {
-            newCard = (GameObject)Instantiate(poison1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(poison1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus, 3 + bonusEnemyHP + gm2bonus);
             if (card.value > POISON_TRAP_ID)
@@ -598,7 +598,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 4 - ого босса
         else if (_type == BOSS2_ID)
         {
-            newCard = (GameObject)Instantiate(boss2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(boss2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3 + bonusBossHP + gm2bonus, 5 + bonusBossHP + gm2bonus);
             if (card.value > 99)
@@ -610,119 +610,119 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле артефакта, увеличивающий игроку опыт
         else if (_type == ARTEFACT_EXP_ID)
         {
-            newCard = (GameObject)Instantiate(artefact9, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact9, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, приносящий игроку здоровье
         else if (_type == ARTEFACT_HP_ID)
         {
-            newCard = (GameObject)Instantiate(artefact16, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact16, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, приносящий игроку броню
         else if (_type == ARTEFACT_ARMOR_ID)
         {
-            newCard = (GameObject)Instantiate(artefact15, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact15, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поля артефакта, приносящий игроку здоровье после победы над боссом
         else if (_type == ARTEFACT_BOSS_ID)
         {
-            newCard = (GameObject)Instantiate(artefact14, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact14, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, восстанавливающий все здоровье игроку
         else if (_type == ARTEFACT_LIFEST_ID)
         {
-            newCard = (GameObject)Instantiate(artefact13, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact13, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, приносящий игроку кристаллы после победы над боссом
         else if (_type == ARTEFACT_CRYSTAL_ID)
         {
-            newCard = (GameObject)Instantiate(artefact12, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact12, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, наносящий всем монстрам на поле урон
         else if (_type == ARTEFACT_METEOR_ID)
         {
-            newCard = (GameObject)Instantiate(artefact11, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact11, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, восстаноавливающий кристаллы
         else if (_type == ARTEFACT_FIREPART_ID)
         {
-            newCard = (GameObject)Instantiate(artefact10, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact10, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле клюя, который заменяет жертвоприношение
         else if (_type == ARTEFACT_KEY_ID)
         {
-            newCard = (GameObject)Instantiate(artefact1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, сердце дракона, дапющий дополнительную жизнь игроку в бою с боссом
         else if (_type == ARTEFACT_HEART_ID)
         {
-            newCard = (GameObject)Instantiate(artefact2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на артефакта, кольцо здоровья, дающий дополнительную здоровье игроку в бою с боссом
         else if (_type == ARTEFACT_RING_ID)
         {
-            newCard = (GameObject)Instantiate(artefact3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, рука силы, дающий дополнительную броню игроку в бою с боссом
         else if (_type == ARTEFACT_BRACER_ID)
         {
-            newCard = (GameObject)Instantiate(artefact8, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact8, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, сердце змеи, сдвигающий карты на одну позицию вправо
         else if (_type == ARTEFACT_POISON_ID)
         {
-            newCard = (GameObject)Instantiate(artefact4, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact4, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, увеличивающий игроку количество золота
         else if (_type == ARTEFACT_GOLD_ID)
         {
-            newCard = (GameObject)Instantiate(artefact5, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact5, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, крысолов, уничтожающий всех монстров и поднимающий игроку опыт
         else if (_type == ARTEFACT_LIGHT_ID)
         {
-            newCard = (GameObject)Instantiate(artefact6, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact6, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле артефакта, поднимающий игроку умение использовать один из навыков в активную навыку без остывания
         else if (_type == ARTEFACT_SKILLS_ID)
         {
-            newCard = (GameObject)Instantiate(artefact7, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(artefact7, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле 4-ого монстра
         else if (_type == ICE_ENEMY_ID)
         {
-            newCard = (GameObject)Instantiate(enemy5, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(enemy5, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(2 + gm2bonus + fbonushp, 6 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 4)
@@ -746,7 +746,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 2-ого мимика
         else if (_type == CHEST_MIMIK_ID)
         {
-            newCard = (GameObject)Instantiate(enemy6, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(enemy6, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + fbonushp, 4 + gm2bonus);
             if (card.value > POISON_TRAP_ID)
@@ -758,7 +758,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 3 - ого мимна
         else if (_type == BARREL_MIMIK_ID)
         {
-            newCard = (GameObject)Instantiate(enemy7, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(enemy7, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + fbonushp, 4 + gm2bonus);
             if (card.value > POISON_TRAP_ID)
@@ -770,7 +770,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 8 - ого монстра
         else if (_type == SHAMAN_ENEMY_ID)
         {
-            newCard = (GameObject)Instantiate(enemy8, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(enemy8, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(2 + gm2bonus + fbonushp, 6 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 4)
@@ -794,7 +794,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 9-ого монстра
         else if (_type == PUDGE_ENEMY_ID)
         {
-            newCard = (GameObject)Instantiate(enemy9, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(enemy9, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(2 + gm2bonus + fbonushp, 6 + bonusEnemyHP + gm2bonus);
             if (currentLevel > 4)
@@ -818,7 +818,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 3 - ого щита
         else if (_type == FULL_ARMOR_ID)
         {
-            newCard = (GameObject)Instantiate(shield3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(shield3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = 1;
         }
@@ -826,7 +826,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле меча
         else if (_type == SWORDCARD_ID)
         {
-            newCard = (GameObject)Instantiate(swordcard, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(swordcard, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(2 + bonusEnemyHP, MONSTER_EYE_ID + bonusEnemyHP);
         }
@@ -834,7 +834,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле яиц
         else if (_type == EGGS_ID)
         {
-            newCard = (GameObject)Instantiate(eggs, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(eggs, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3, 6);
         }
@@ -842,7 +842,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ого кристалла
         else if (_type == CRYSTALS1_ID)
         {
-            newCard = (GameObject)Instantiate(crystals1, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(crystals1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 4);
             card.value += crystalCount;
@@ -855,7 +855,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 2-ого кристалла
         else if (_type == CRYSTALS2_ID)
         {
-            newCard = (GameObject)Instantiate(crystals2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(crystals2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(5, 8);
             card.value += crystalCount;
@@ -868,7 +868,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 3 - его кристалла
         else if (_type == CRYSTALS3_ID)
         {
-            newCard = (GameObject)Instantiate(crystals3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(crystals3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(MONSTER_EYE_ID, ARMOR2_ID);
             card.value += crystalCount;
@@ -881,7 +881,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 1-ых монет
         else if (_type == COINS2_ID)
         {
-            newCard = (GameObject)Instantiate(coins2, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(coins2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(4, 7);
         }
@@ -889,7 +889,7 @@ public partial class CardManager : MonoBehaviour
         //внесениее на поле 2-ых монет
         else if (_type == COINS3_ID)
         {
-            newCard = (GameObject)Instantiate(coins3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(coins3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(8, FIRE_SPELL_ID);
         }
@@ -897,7 +897,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 5 - ого босса
         else if (_type == BOSS3_ID)
         {
-            newCard = (GameObject)Instantiate(boss3, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(boss3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3 + bonusBossHP + gm2bonus, 6 + bonusBossHP + gm2bonus);
             if (card.value > 99)
@@ -909,7 +909,7 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле 6 - ого босса
         else if (_type == BOSS4_ID)
         {
-            newCard = (GameObject)Instantiate(boss4, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(boss4, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3 + bonusBossHP + gm2bonus, 6 + bonusBossHP + gm2bonus);
             if (card.value > 99)
@@ -921,14 +921,14 @@ public partial class CardManager : MonoBehaviour
         //внесение на поле улья
         else if (_type == BEE_NEST)
         {
-            newCard = (GameObject)Instantiate(beeNest, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(beeNest, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесениие на поле зелья опыта
         else if (_type == POTION_EXP)
         {
-            newCard = (GameObject)Instantiate(potionEXP, _pos, new Quaternion(0, 0, 0, 1));
+            newCard = Instantiate(potionEXP, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 

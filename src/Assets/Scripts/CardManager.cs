@@ -552,7 +552,7 @@ public partial class CardManager : MonoBehaviour {
 			globalExpBonus += 15;
 		}
 
-		Time.timeScale = (float)values.targetTimeScale;
+		Time.timeScale = values.targetTimeScale;
 
 		initStats();
 

@@ -184,7 +184,7 @@ public class GoldCard : BaseCard {
     {
         if(!cardManager.isReloading && type != 49)
         {
-            GameObject go = Instantiate(specialFX) as GameObject;
+            GameObject go = Instantiate(specialFX);
             go.transform.position = transform.position;
         }
         needToKill = true;

@@ -108,7 +108,7 @@ public class Hero3Card : BaseCard {
 
         TrackEntry hpBarr = heroAnim.AnimationState.SetAnimation(5, "hpBar", false);
         hpBarr.TimeScale = 0.0f;
-        hpBarr.TrackTime = (float)value / (float)maxHP * 100f / 30f;
+        hpBarr.TrackTime = value / (float)maxHP * 100f / 30f;
 
         TrackEntry arBarr = heroAnim.AnimationState.SetAnimation(6, "arBar", false);
         arBarr.TimeScale = 0.0f;
@@ -239,7 +239,7 @@ public class Hero3Card : BaseCard {
         this.value = _value;
 
         TrackEntry hpBarr = heroAnim.AnimationState.GetCurrent(5);
-        hpBarr.TrackTime = (float)value / (float)maxHP * 100f / 30f;
+        hpBarr.TrackTime = value / (float)maxHP * 100f / 30f;
     }
 
     public override void setArmor(int _value) {
@@ -268,7 +268,7 @@ public class Hero3Card : BaseCard {
         this.armor = _value;
 
         TrackEntry arBarr = heroAnim.AnimationState.GetCurrent(6);
-        arBarr.TrackTime = (float)armor / (float)maxArmor * 100 / 30f;
+        arBarr.TrackTime = armor / (float)maxArmor * 100 / 30f;
     }
 
     public override void ReceiveLightning(int _value) {
@@ -322,10 +322,10 @@ public class Hero3Card : BaseCard {
                 canShowHP = true;
 
                 TrackEntry hpBarr = heroAnim.AnimationState.GetCurrent(5);
-                hpBarr.TrackTime = (float)value / (float)maxHP * 100f / 30f;
+                hpBarr.TrackTime = value / (float)maxHP * 100f / 30f;
 
                 TrackEntry arBarr = heroAnim.AnimationState.GetCurrent(6);
-                arBarr.TrackTime = (float)armor / (float)maxArmor * 100 / 30f;
+                arBarr.TrackTime = armor / (float)maxArmor * 100 / 30f;
 
                 setHP(value, false);
                 setArmor(armor);

@@ -169,7 +169,7 @@ public class Hero3Skill1 : MonoBehaviour
     private void addSheepCard(int _targetX, int _targetY, int _dmg) {
         AudioManager.instance.PlaySound("Puff");
         AudioManager.instance.PlaySound("Goat");
-        var newCard = (GameObject)Instantiate(((CardManager.Instance.gameMode == 1) ? sheepCard : sheepCard_s), CardManager.Instance.cardPositions[_targetX,_targetY], new Quaternion(0,0,0,1));
+        var newCard = Instantiate(((CardManager.Instance.gameMode == 1) ? sheepCard : sheepCard_s), CardManager.Instance.cardPositions[_targetX,_targetY], new Quaternion(0,0,0,1));
         var card = newCard.GetComponent<SheepCard>();
 
         card.curx = _targetX;

@@ -101,7 +101,7 @@ public class Hero4Card : BaseCard {
 
         TrackEntry hpBarr = heroAnim.AnimationState.SetAnimation(5, "hpBar", false);
         hpBarr.TimeScale = 0.0f;
-        hpBarr.TrackTime = (float)value / (float)maxHP * 100f / 30f;
+        hpBarr.TrackTime = value / (float)maxHP * 100f / 30f;
 
         setHP(value, false);
 
@@ -227,7 +227,7 @@ public class Hero4Card : BaseCard {
         this.value = _value;
 
         TrackEntry hpBarr = heroAnim.AnimationState.GetCurrent(5);
-        hpBarr.TrackTime = (float)value / (float)maxHP * 100f / 30f;
+        hpBarr.TrackTime = value / (float)maxHP * 100f / 30f;
     }
 
     public override void setArmor(int _value) {
@@ -279,7 +279,7 @@ public class Hero4Card : BaseCard {
                 canShowHP = true;
 
                 TrackEntry hpBarr = heroAnim.AnimationState.GetCurrent(5);
-                hpBarr.TrackTime = (float)value / (float)maxHP * 100f / 30f;
+                hpBarr.TrackTime = value / (float)maxHP * 100f / 30f;
 
                 setHP(value, false);
                 setArmor(armor);

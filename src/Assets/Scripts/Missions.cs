@@ -437,9 +437,9 @@ public class Missions : MonoBehaviour
         icon2track.TimeScale = 0;
         icon3track.TimeScale = 0;
 
-        icon1track.TrackTime = ((float)values.mission1 - (float)0.4) / 30;
-        icon2track.TrackTime = ((float)values.mission2 - (float)0.4) / 30;
-        icon3track.TrackTime = ((float)values.mission3 - (float)0.4) / 30;
+        icon1track.TrackTime = (values.mission1 - (float)0.4) / 30;
+        icon2track.TrackTime = (values.mission2 - (float)0.4) / 30;
+        icon3track.TrackTime = (values.mission3 - (float)0.4) / 30;
 
         money1track = skanim.AnimationState.SetAnimation(8, "money1", false);
         money2track = skanim.AnimationState.SetAnimation(9, "money2", false);
@@ -569,7 +569,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curSkeletons / values.maxSkeletons * (float)100 / 30;
+                fill1track.TrackTime = values.curSkeletons / values.maxSkeletons * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -587,7 +587,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curEggs / values.maxEggs * (float)100 / 30;
+                fill1track.TrackTime = values.curEggs / values.maxEggs * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -605,7 +605,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curEnemiesDes / values.maxEnemiesDes * (float)100 / 30;
+                fill1track.TrackTime = values.curEnemiesDes / values.maxEnemiesDes * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -623,7 +623,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curNestOpened / values.maxNestOpened * (float)100 / 30;
+                fill1track.TrackTime = values.curNestOpened / values.maxNestOpened * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -642,7 +642,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curTraps / values.maxTraps * (float)100 / 30;
+                fill1track.TrackTime = values.curTraps / values.maxTraps * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -661,7 +661,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curBlind / values.maxBlind * (float)100 / 30;
+                fill1track.TrackTime = values.curBlind / values.maxBlind * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -680,7 +680,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curBosses / values.maxBosses * (float)100 / 30;
+                fill1track.TrackTime = values.curBosses / values.maxBosses * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -699,7 +699,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curLvlUP / values.maxLvlUP * (float)100 / 30;
+                fill1track.TrackTime = values.curLvlUP / values.maxLvlUP * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -719,7 +719,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curChestsOpened / values.maxChestsOpened * (float)100 / 30;
+                fill1track.TrackTime = values.curChestsOpened / values.maxChestsOpened * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -738,7 +738,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curCoinsCol / values.maxCoinsCol * (float)100 / 30;
+                fill1track.TrackTime = values.curCoinsCol / values.maxCoinsCol * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -758,7 +758,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curCrystalsCol / values.maxCrystalsCol * (float)100 / 30;
+                fill1track.TrackTime = values.curCrystalsCol / values.maxCrystalsCol * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -777,7 +777,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curSpellKills / values.maxSpellKills * (float)100 / 30;
+                fill1track.TrackTime = values.curSpellKills / values.maxSpellKills * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -796,7 +796,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curSkillUsed / values.maxSkillUsed * (float)100 / 30;
+                fill1track.TrackTime = values.curSkillUsed / values.maxSkillUsed * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -815,7 +815,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curArtFind / values.maxArtFind * (float)100 / 30;
+                fill1track.TrackTime = values.curArtFind / values.maxArtFind * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -835,7 +835,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curMimicKill / values.maxMimicKill * (float)100 / 30;
+                fill1track.TrackTime = values.curMimicKill / values.maxMimicKill * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -854,7 +854,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curBarrelOpened / values.maxBarrelOpened * (float)100 / 30;
+                fill1track.TrackTime = values.curBarrelOpened / values.maxBarrelOpened * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -873,7 +873,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curHPregen / values.maxHPregen * (float)100 / 30;
+                fill1track.TrackTime = values.curHPregen / values.maxHPregen * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -892,7 +892,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curBomb / values.maxBomb * (float)100 / 30;
+                fill1track.TrackTime = values.curBomb / values.maxBomb * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -911,7 +911,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curExpUsed / values.maxExpUsed * (float)100 / 30;
+                fill1track.TrackTime = values.curExpUsed / values.maxExpUsed * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -930,7 +930,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill1track.TrackTime = values.curZombiesBlow / values.maxZombiesBlow * (float)100 / 30;
+                fill1track.TrackTime = values.curZombiesBlow / values.maxZombiesBlow * 100 / 30;
                 button1track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -955,7 +955,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curSkeletons / values.maxSkeletons * (float)100 / 30;
+                fill2track.TrackTime = values.curSkeletons / values.maxSkeletons * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -974,7 +974,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curEggs / values.maxEggs * (float)100 / 30;
+                fill2track.TrackTime = values.curEggs / values.maxEggs * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -993,7 +993,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curEnemiesDes / values.maxEnemiesDes * (float)100 / 30;
+                fill2track.TrackTime = values.curEnemiesDes / values.maxEnemiesDes * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1012,7 +1012,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curNestOpened / values.maxNestOpened * (float)100 / 30;
+                fill2track.TrackTime = values.curNestOpened / values.maxNestOpened * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1031,7 +1031,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curTraps / values.maxTraps * (float)100 / 30;
+                fill2track.TrackTime = values.curTraps / values.maxTraps * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1050,7 +1050,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curBlind / values.maxBlind * (float)100 / 30;
+                fill2track.TrackTime = values.curBlind / values.maxBlind * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1069,7 +1069,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curBosses / values.maxBosses * (float)100 / 30;
+                fill2track.TrackTime = values.curBosses / values.maxBosses * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1088,7 +1088,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curLvlUP / values.maxLvlUP * (float)100 / 30;
+                fill2track.TrackTime = values.curLvlUP / values.maxLvlUP * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1108,7 +1108,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curChestsOpened / values.maxChestsOpened * (float)100 / 30;
+                fill2track.TrackTime = values.curChestsOpened / values.maxChestsOpened * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1127,7 +1127,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curCoinsCol / values.maxCoinsCol * (float)100 / 30;
+                fill2track.TrackTime = values.curCoinsCol / values.maxCoinsCol * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1147,7 +1147,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curCrystalsCol / values.maxCrystalsCol * (float)100 / 30;
+                fill2track.TrackTime = values.curCrystalsCol / values.maxCrystalsCol * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1166,7 +1166,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curSpellKills / values.maxSpellKills * (float)100 / 30;
+                fill2track.TrackTime = values.curSpellKills / values.maxSpellKills * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1185,7 +1185,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curSkillUsed / values.maxSkillUsed * (float)100 / 30;
+                fill2track.TrackTime = values.curSkillUsed / values.maxSkillUsed * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1204,7 +1204,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curArtFind / values.maxArtFind * (float)100 / 30;
+                fill2track.TrackTime = values.curArtFind / values.maxArtFind * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1224,7 +1224,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curMimicKill / values.maxMimicKill * (float)100 / 30;
+                fill2track.TrackTime = values.curMimicKill / values.maxMimicKill * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1243,7 +1243,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curBarrelOpened / values.maxBarrelOpened * (float)100 / 30;
+                fill2track.TrackTime = values.curBarrelOpened / values.maxBarrelOpened * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1262,7 +1262,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curHPregen / values.maxHPregen * (float)100 / 30;
+                fill2track.TrackTime = values.curHPregen / values.maxHPregen * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1281,7 +1281,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curBomb / values.maxBomb * (float)100 / 30;
+                fill2track.TrackTime = values.curBomb / values.maxBomb * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1300,7 +1300,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curExpUsed / values.maxExpUsed * (float)100 / 30;
+                fill2track.TrackTime = values.curExpUsed / values.maxExpUsed * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1319,7 +1319,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill2track.TrackTime = values.curZombiesBlow / values.maxZombiesBlow * (float)100 / 30;
+                fill2track.TrackTime = values.curZombiesBlow / values.maxZombiesBlow * 100 / 30;
                 button2track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1343,7 +1343,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curSkeletons / values.maxSkeletons * (float)100 / 30;
+                fill3track.TrackTime = values.curSkeletons / values.maxSkeletons * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1362,7 +1362,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curEggs / values.maxEggs * (float)100 / 30;
+                fill3track.TrackTime = values.curEggs / values.maxEggs * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1381,7 +1381,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curEnemiesDes / values.maxEnemiesDes * (float)100 / 30;
+                fill3track.TrackTime = values.curEnemiesDes / values.maxEnemiesDes * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1400,7 +1400,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curNestOpened / values.maxNestOpened * (float)100 / 30;
+                fill3track.TrackTime = values.curNestOpened / values.maxNestOpened * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1419,7 +1419,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curTraps / values.maxTraps * (float)100 / 30;
+                fill3track.TrackTime = values.curTraps / values.maxTraps * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1438,7 +1438,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curBlind / values.maxBlind * (float)100 / 30;
+                fill3track.TrackTime = values.curBlind / values.maxBlind * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1457,7 +1457,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curBosses / values.maxBosses * (float)100 / 30;
+                fill3track.TrackTime = values.curBosses / values.maxBosses * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1476,7 +1476,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curLvlUP / values.maxLvlUP * (float)100 / 30;
+                fill3track.TrackTime = values.curLvlUP / values.maxLvlUP * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1496,7 +1496,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curChestsOpened / values.maxChestsOpened * (float)100 / 30;
+                fill3track.TrackTime = values.curChestsOpened / values.maxChestsOpened * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1515,7 +1515,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curCoinsCol / values.maxCoinsCol * (float)100 / 30;
+                fill3track.TrackTime = values.curCoinsCol / values.maxCoinsCol * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1535,7 +1535,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curCrystalsCol / values.maxCrystalsCol * (float)100 / 30;
+                fill3track.TrackTime = values.curCrystalsCol / values.maxCrystalsCol * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1554,7 +1554,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curSpellKills / values.maxSpellKills * (float)100 / 30;
+                fill3track.TrackTime = values.curSpellKills / values.maxSpellKills * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1573,7 +1573,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curSkillUsed / values.maxSkillUsed * (float)100 / 30;
+                fill3track.TrackTime = values.curSkillUsed / values.maxSkillUsed * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1592,7 +1592,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curArtFind / values.maxArtFind * (float)100 / 30;
+                fill3track.TrackTime = values.curArtFind / values.maxArtFind * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1612,7 +1612,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curMimicKill / values.maxMimicKill * (float)100 / 30;
+                fill3track.TrackTime = values.curMimicKill / values.maxMimicKill * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1631,7 +1631,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curBarrelOpened / values.maxBarrelOpened * (float)100 / 30;
+                fill3track.TrackTime = values.curBarrelOpened / values.maxBarrelOpened * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1650,7 +1650,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curHPregen / values.maxHPregen * (float)100 / 30;
+                fill3track.TrackTime = values.curHPregen / values.maxHPregen * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1669,7 +1669,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curBomb / values.maxBomb * (float)100 / 30;
+                fill3track.TrackTime = values.curBomb / values.maxBomb * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1688,7 +1688,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curExpUsed / values.maxExpUsed * (float)100 / 30;
+                fill3track.TrackTime = values.curExpUsed / values.maxExpUsed * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -1707,7 +1707,7 @@ public class Missions : MonoBehaviour
             }
             else
             {
-                fill3track.TrackTime = values.curZombiesBlow / values.maxZombiesBlow * (float)100 / 30;
+                fill3track.TrackTime = values.curZombiesBlow / values.maxZombiesBlow * 100 / 30;
                 button3track.TrackTime = (float)1.6 / 30;
             }
         }
@@ -2043,7 +2043,7 @@ public class Missions : MonoBehaviour
         }
         values.mission1 = newMission;
 
-        icon1track.TrackTime = ((float)values.mission1 - (float)0.4) / 30;
+        icon1track.TrackTime = (values.mission1 - (float)0.4) / 30;
         money1track.TrackTime = 0;
 
         if (values.mission1 == 1) { price1track.TrackTime = (float)3.6 / 30; info1track.TrackTime = m1_frame; }
@@ -2387,7 +2387,7 @@ public class Missions : MonoBehaviour
         }
         values.mission2 = newMission;
 
-        icon2track.TrackTime = ((float)values.mission2 - (float)0.4) / 30;
+        icon2track.TrackTime = (values.mission2 - (float)0.4) / 30;
         money2track.TrackTime = 0;
 
         if (values.mission2 == 1) { price2track.TrackTime = (float)3.6 / 30; info2track.TrackTime = m1_frame; }
@@ -2733,7 +2733,7 @@ public class Missions : MonoBehaviour
             }
         }
         values.mission3 = newMission;
-        icon3track.TrackTime = ((float)values.mission3 - (float)0.4) / 30;
+        icon3track.TrackTime = (values.mission3 - (float)0.4) / 30;
 
         if (values.mission3 == 1) { price3track.TrackTime = (float)3.6 / 30; info3track.TrackTime = m1_frame; }
         else if (values.mission3 == 2) { price3track.TrackTime = (float)5.6 / 30; info3track.TrackTime = m2_frame; }

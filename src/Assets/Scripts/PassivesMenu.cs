@@ -222,12 +222,12 @@ public class PassivesMenu : MonoBehaviour {
         icon6Track.TrackTime = 0.053333335f;
 
 
-        icon1Curlvl.TrackTime = ((float)values.pSkill1 + 0.6f) / 30f;
-        icon2Curlvl.TrackTime = ((float)values.pSkill2 + 0.6f) / 30f;
-        icon3Curlvl.TrackTime = ((float)values.pSkill3 + 0.6f) / 30f;
-        icon4Curlvl.TrackTime = ((float)values.pSkill4 + 0.6f) / 30f;
-        icon5Curlvl.TrackTime = ((float)values.pSkill5 + 0.6f) / 30f;
-        icon6Curlvl.TrackTime = ((float)values.pSkill6 + 0.6f) / 30f;
+        icon1Curlvl.TrackTime = (values.pSkill1 + 0.6f) / 30f;
+        icon2Curlvl.TrackTime = (values.pSkill2 + 0.6f) / 30f;
+        icon3Curlvl.TrackTime = (values.pSkill3 + 0.6f) / 30f;
+        icon4Curlvl.TrackTime = (values.pSkill4 + 0.6f) / 30f;
+        icon5Curlvl.TrackTime = (values.pSkill5 + 0.6f) / 30f;
+        icon6Curlvl.TrackTime = (values.pSkill6 + 0.6f) / 30f;
         skanim.AnimationState.ClearTrack(4);
         int curlvl;
 
@@ -361,7 +361,7 @@ public class PassivesMenu : MonoBehaviour {
             buttonPrice.TrackTime = btnMaxFrame;
         }
 
-        curSelect.TrackTime =((float)_skill-0.4f)/30;
+        curSelect.TrackTime =(_skill-0.4f)/30;
     }
 
     void BuyClick()

@@ -74,7 +74,7 @@ public partial class SelectManager : MonoBehaviour { //Манагер экран
 
         artInfoAnim.gameObject.SetActive(false);
 
-        GameObject menu = (GameObject)Instantiate(optionsMenu);
+        GameObject menu = Instantiate(optionsMenu);
 		if (needScale) {
 			menu.transform.localScale = new Vector3 (0.5918576f, 0.5918576f, 0.5918576f);
 		}
@@ -557,7 +557,7 @@ public partial class SelectManager : MonoBehaviour { //Манагер экран
         scoreInfo.SetActive(false);
 
 
-        GameObject menu = (GameObject)Instantiate(missionsMenu);
+        GameObject menu = Instantiate(missionsMenu);
 		if (needScale) {
 			menu.transform.localScale = new Vector3 (0.5918576f, 0.5918576f, 0.5918576f);
 		}

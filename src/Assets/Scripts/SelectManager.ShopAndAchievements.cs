@@ -591,7 +591,7 @@ public partial class SelectManager : MonoBehaviour
         skillsInfo.gameObject.SetActive(false);
         scoreInfo.SetActive(false);
 
-        GameObject ach = Instantiate(achievementsMenu) as GameObject;
+        GameObject ach = Instantiate(achievementsMenu);
         if (needScale == true)
         {
             ach.transform.localScale = new Vector3(0.5918576f, 0.5918576f, 0.5918576f);

@@ -120,8 +120,8 @@ public class Skill2 : MonoBehaviour {
 		}
 	}
 	void addSheepCard(int _targetX, int _targetY){
-		GameObject thisCard = Instantiate	(sheepCard, CardManager.Instance.cardPositions[_targetX,_targetY], Quaternion.identity) as GameObject;
-		SheepCard bc = thisCard.GetComponent<SheepCard>() as SheepCard;
+		GameObject thisCard = Instantiate	(sheepCard, CardManager.Instance.cardPositions[_targetX,_targetY], Quaternion.identity);
+		SheepCard bc = thisCard.GetComponent<SheepCard>();
 		bc.curx = _targetX;
 		bc.cury = _targetY;
 		bc.type = 22;

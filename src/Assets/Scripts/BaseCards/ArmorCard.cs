@@ -72,7 +72,7 @@ public class ArmorCard : BaseCard
                 cardManager.slotsState[curx, cury] = false;
 
                 //спавним фантом для анимации исчезновения
-                GameObject temp = (GameObject)Instantiate(dissolver, transform.position, new Quaternion(0, 0, 0, 1));
+                GameObject temp = Instantiate(dissolver, transform.position, new Quaternion(0, 0, 0, 1));
                 var temp2 = temp.GetComponent<DestroyCard>();
                 temp2.targetX = curx;
                 temp2.targetY = cury;
@@ -126,7 +126,7 @@ public class ArmorCard : BaseCard
         {
             needSwitch1 = false;
 
-            GameObject temp = (GameObject)Instantiate(landFX, transform.position, new Quaternion(0, 0, 0, 1));
+            GameObject temp = Instantiate(landFX, transform.position, new Quaternion(0, 0, 0, 1));
         }
     }
 
