@@ -21,7 +21,7 @@ public partial class CardManager : MonoBehaviour{
 		int curType = baseCard.type;
 
 		// лечащий камень
-		if(curType == 2) {
+		if(curType == BARREL_ID) {
 			AudioManager.instance.PlaySound("Click");
 			cur_score = cur_score + 1;
 			canMove = false;
@@ -33,7 +33,7 @@ public partial class CardManager : MonoBehaviour{
 
 		// wolf attack
 		if(currentHero == 2) {
-			if(curType == 8 || curType == BOSS2_ID || curType == BOSS3_ID || curType == BOSS4_ID || curType == BOSS5_ID || curType == BOSS_GOBLIN_ID) {
+			if(curType == BOSS1_ID || curType == BOSS2_ID || curType == BOSS3_ID || curType == BOSS4_ID || curType == BOSS5_ID || curType == BOSS_GOBLIN_ID) {
 				if(!(cards[playerx, playery].GetComponent<BaseCard>() as Hero2Card).switchWolf && cards[playerx, playery].GetComponent<BaseCard>().value < baseCard.value) {
 					baseCard.setHP(baseCard.value - cards[playerx, playery].GetComponent<BaseCard>().value, true, false);
 					cards[playerx, playery].GetComponent<BaseCard>().setHP(0, true, false);
@@ -47,7 +47,7 @@ public partial class CardManager : MonoBehaviour{
 		if(curType == CHESTENEMY_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Hit");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			canMove = false;
 			needNextMove = false;
 			isOpening = true;
@@ -61,7 +61,7 @@ public partial class CardManager : MonoBehaviour{
 			int goldvalue = curValue * coinMultiplier;
 			if(bonusGold) { goldvalue = (int)(goldvalue*1.6); }
 
-			if(values.mission1 == MONSTER_EYE_ID || values.mission2 == MONSTER_EYE_ID || values.mission3 == MONSTER_EYE_ID) {
+			if(values.mission1 == 10 || values.mission2 == 10 || values.mission3 == 10) {
 				values.curCoinsCol += goldvalue;
 				if(values.curCoinsCol > values.maxCoinsCol) { values.curCoinsCol = values.maxCoinsCol; }
 			}
@@ -76,7 +76,7 @@ public partial class CardManager : MonoBehaviour{
 			if(currentHero == 1) {
 				int rndBlock = Random.Range(0,100);
 				int block = l_blockChance;
-				if(block > CHESTENEMY_ID) { block = CHESTENEMY_ID; }
+				if(block > 50) { block = 50; }
 				if(rndBlock < block && baseCard.armor > 0) {
 					Instantiate(labels, cardPositions[baseCard.curx, baseCard.cury], Quaternion.identity);
 					if(values.hero1CurBody == 2) { baseCard.setArmor(baseCard.armor+2); }
@@ -153,7 +153,7 @@ public partial class CardManager : MonoBehaviour{
 			int goldvalue = curValue * coinMultiplier;
 			if(bonusGold) { goldvalue = (int)(goldvalue*1.6); }
 
-			if(values.mission1 == MONSTER_EYE_ID || values.mission2 == MONSTER_EYE_ID || values.mission3 == MONSTER_EYE_ID) {
+			if(values.mission1 == 10 || values.mission2 == 10 || values.mission3 == 10) {
 				values.curCoinsCol += goldvalue;
 				if(values.curCoinsCol > values.maxCoinsCol) { values.curCoinsCol = values.maxCoinsCol; }
 			}
@@ -168,7 +168,7 @@ public partial class CardManager : MonoBehaviour{
 			if(currentHero == 1) {
 				int rndBlock = Random.Range(0,100);
 				int block = l_blockChance;
-				if(block > CHESTENEMY_ID) { block = CHESTENEMY_ID; }
+				if(block > 50) { block = 50; }
 				if(rndBlock < block && baseCard.armor > 0) {
 					Instantiate(labels, cardPositions[baseCard.curx, baseCard.cury], Quaternion.identity);
 					if(values.hero1CurBody == 2) { baseCard.setArmor(baseCard.armor+2); }
@@ -210,7 +210,7 @@ public partial class CardManager : MonoBehaviour{
 			if(currentHero == 1) {
 				int rndBlock = Random.Range(0,100);
 				int block = l_blockChance;
-				if(block > CHESTENEMY_ID) { block = CHESTENEMY_ID; }
+				if(block > 50) { block = 50; }
 				if(rndBlock < block && player.armor > 0) {
 					Instantiate(labels, cardPositions[playerx, playery], Quaternion.identity);
 					if(values.hero1CurBody == 2) { player.setArmor(player.armor+2); }
@@ -223,7 +223,7 @@ public partial class CardManager : MonoBehaviour{
 					int hpDamage = 1;
 					if(currentLevel > 4) { hpDamage++; }
 					if(currentLevel > 9) { hpDamage++; }
-					if(currentLevel > ARMOR2_ID) { hpDamage++; }
+					if(currentLevel > 15) { hpDamage++; }
 					ShowLabels(hpDamage, true, playerx, playery, player.armor > 0);
 					player.setHP(player.value-hpDamage, true, true);
 					if(isBossAlive && bossType == 2) {
@@ -242,7 +242,7 @@ public partial class CardManager : MonoBehaviour{
 				int hpDamage = 1;
 				if(currentLevel > 4) { hpDamage++; }
 				if(currentLevel > 9) { hpDamage++; }
-				if(currentLevel > ARMOR2_ID) { hpDamage++; }
+				if(currentLevel > 15) { hpDamage++; }
 				ShowLabels(hpDamage, true, playerx, playery, player.armor > 0);
 				player.setHP(player.value-hpDamage, true, true);
 				if(isBossAlive && bossType == 2) {
@@ -264,7 +264,7 @@ public partial class CardManager : MonoBehaviour{
 				int goldvalue = curValue * coinMultiplier;
 				if(bonusGold) { goldvalue = (int)(goldvalue*1.6); }
 				if(values.pSkill1 > 0) { goldvalue += (int)(goldvalue*(values.bonusGold/100f)); }
-				if(values.mission1 == MONSTER_EYE_ID || values.mission2 == MONSTER_EYE_ID || values.mission3 == MONSTER_EYE_ID) {
+				if(values.mission1 == 10 || values.mission2 == 10 || values.mission3 == 10) {
 					values.curCoinsCol += goldvalue;
 					if(values.curCoinsCol > values.maxCoinsCol) { values.curCoinsCol = values.maxCoinsCol; }
 				}
@@ -276,7 +276,7 @@ public partial class CardManager : MonoBehaviour{
 				}
 				coinsText.setCoins (curCoins, coinMultiplier);
 
-				ReceiveExp(POISON_TRAP_ID);
+				ReceiveExp(20);
 				if(currentHero == 5 && skill3open) { skill3hero5.bonushp += 1; skill3hero5.UpdateBonus(); }
 				canMove = false;
 				needNextMove = false;
@@ -302,7 +302,7 @@ public partial class CardManager : MonoBehaviour{
 			AudioManager.instance.PlaySound("Explosion");
 			cur_score +=  5;
 
-			if(values.mission1 == FOOD1_ID || values.mission2 == FOOD1_ID || values.mission3 == FOOD1_ID) {
+			if(values.mission1 == 18 || values.mission2 == 18 || values.mission3 == 18) {
 				values.curBomb++;
 				if(values.curBomb > values.maxBomb) { values.curBomb = values.maxBomb; }
 			}
@@ -335,7 +335,7 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ALTAR_ID) {
 			// алтарь
 			rnd = Random.Range(0,100);
-			if(rnd < DOOR_ID) {
+			if(rnd < 65) {
 				(baseCard as AltarCard).statType = 1;
 			} else {
 				(baseCard as AltarCard).statType = 2;
@@ -373,12 +373,12 @@ public partial class CardManager : MonoBehaviour{
 		baseCard.needMove = true;
 
 		// монеты
-		if(curType == 3 || curType == COINS2_ID || curType == COINS3_ID){
+		if(curType == COINS_ID || curType == COINS2_ID || curType == COINS3_ID){
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Coins");
 			int goldvalue = curValue * coinMultiplier;
 			if(bonusGold) { goldvalue = (int)(goldvalue*1.6); }
-			if(values.mission1 == MONSTER_EYE_ID || values.mission2 == MONSTER_EYE_ID || values.mission3 == MONSTER_EYE_ID) {
+			if(values.mission1 == 10 || values.mission2 == 10 || values.mission3 == 10) {
 				values.curCoinsCol += goldvalue;
 				if(values.curCoinsCol > values.maxCoinsCol) { values.curCoinsCol = values.maxCoinsCol; }
 			}
@@ -393,7 +393,7 @@ public partial class CardManager : MonoBehaviour{
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
 			// алтарь
-			if(rnd < DOOR_ID) {
+			if(rnd < 65) {
 				int rnd1 = Random.Range(0,5);
 				// X
 				if(rnd1 == 0) {
@@ -430,7 +430,7 @@ public partial class CardManager : MonoBehaviour{
 				// SPECIAL 1
 				} else if(rnd1 == 2) {
 					baseCard.maxHP ++;
-					if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+					if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 					baseCard.value ++;
 					AddBonusEnemyHP();
 					ShowBigLabel(1, false, false, playerx-_dirx, playery-_diry);
@@ -439,13 +439,13 @@ public partial class CardManager : MonoBehaviour{
 				} else if(rnd1 == 3) {
 					if(currentHero != 4) {
 						baseCard.maxArmor ++;
-						if(baseCard.maxArmor > CHESTENEMY_ID) { baseCard.maxArmor = CHESTENEMY_ID; }
+						if(baseCard.maxArmor > 50) { baseCard.maxArmor = 50; }
 						baseCard.armor ++;
 						baseCard.setArmor(baseCard.armor);
 						ShowBigLabel(1, false, true, playerx-_dirx, playery-_diry);
 					} else {
 						baseCard.maxHP ++;
-						if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+						if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 						baseCard.value ++;
 						baseCard.setHP(baseCard.value, false, false);
 						ShowBigLabel(1, false, false, playerx-_dirx, playery-_diry);
@@ -511,7 +511,7 @@ public partial class CardManager : MonoBehaviour{
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Coins");
 			curCrystals = curCrystals + curValue;
-			if(values.mission1 == SPIDER_ID || values.mission2 == SPIDER_ID || values.mission3 == SPIDER_ID) {
+			if(values.mission1 == 11 || values.mission2 == 11 || values.mission3 == 11) {
 				values.curCrystalsCol += curValue;
 				if(values.curCrystalsCol > values.maxCrystalsCol) { values.curCrystalsCol = values.maxCrystalsCol; }
 			}
@@ -522,7 +522,7 @@ public partial class CardManager : MonoBehaviour{
 			}
 			coinsText.ShowCrystals ();
 		// хил
-		} else if(curType == 4 || curType == HP_POTION2_ID) {
+		} else if(curType == HP_POTION1_ID || curType == HP_POTION2_ID) {
 			AudioManager.instance.PlaySound("Potion");
 			AudioManager.instance.PlaySound("Click");
 			cur_score = cur_score + 2;
@@ -535,7 +535,7 @@ public partial class CardManager : MonoBehaviour{
 				baseCard.setHP(baseCard.value+curValue, false, false);
 				Instantiate(hpCircleFX).transform.position = cardPositions[playerx, playery];
 			}
-			if(values.mission1 == BOMB_ID || values.mission2 == BOMB_ID || values.mission3 == BOMB_ID) {
+			if(values.mission1 == 17 || values.mission2 == 17 || values.mission3 == 17) {
 				values.curHPregen += curValue;
 				if(values.curHPregen > values.maxHPregen) { values.curHPregen = values.maxHPregen; }
 			}
@@ -550,14 +550,14 @@ public partial class CardManager : MonoBehaviour{
 			AudioManager.instance.PlaySound("Potion");
 			cur_score = cur_score + 5;
 
-			if(values.mission1 == FOOD2_ID || values.mission2 == FOOD2_ID || values.mission3 == FOOD2_ID) {
+			if(values.mission1 == 19 || values.mission2 == 19 || values.mission3 == 19) {
 				values.curExpUsed++;
 				if(values.curExpUsed > values.maxExpUsed) { values.curExpUsed = values.maxExpUsed; }
 			}
 
-			ReceiveExp(BEE_NEST);
+			ReceiveExp(40);
 		// броня
-		} else if(curType == 9 || curType == ARMOR2_ID || curType == FULL_ARMOR_ID) {
+		} else if(curType == ARMOR1_ID || curType == ARMOR2_ID || curType == FULL_ARMOR_ID) {
 			AudioManager.instance.PlaySound("Armor");
 			AudioManager.instance.PlaySound("Click");
 			cur_score = cur_score + 2;
@@ -592,19 +592,19 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == BOOK_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			ShowlvlupUI();
 		// ARTEFACT HEART
 		} else if(curType == ARTEFACT_HEART_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			canRevive = true;
 			canHeart = false;
 			values.artefact2 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -617,13 +617,13 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_KEY_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			needKey = true;
 			values.artefact1 = true;
 			keysCount = 5;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -636,13 +636,13 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_EXP_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			artExtBoost = true;
-			globalExpBonus += CHESTENEMY_ID;
+			globalExpBonus += 50;
 			values.artefact9 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -655,12 +655,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_BOSS_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			canArtBoss = true;
 			values.artefact14 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -673,13 +673,13 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_FIREPART_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			canArtFire = true;
 			fireCount++;
 			values.artefact10 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -692,12 +692,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_CRYSTAL_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			crystalCount++;
 			values.artefact12 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -710,12 +710,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_LIFEST_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			lifestCount++;
 			values.artefact13 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -728,12 +728,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_ARMOR_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			armorCount++;
 			values.artefact15 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -746,12 +746,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_HP_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			hppCount++;
 			values.artefact16 = true;
 			artefactUI.UpdateArtefacts();
 
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -763,17 +763,17 @@ public partial class CardManager : MonoBehaviour{
 		// SWORD CARD
 		} else if(curType == SWORDCARD_ID) {
 			AudioManager.instance.PlaySound("Click");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 
 			if(baseCard.value >= curValue) {
 				AudioManager.instance.PlaySound("Magic");
 				baseCard.maxHP ++;
-				if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+				if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 				baseCard.value ++;
 				AddBonusEnemyHP();
 				if(currentHero == 4) {
 					baseCard.maxHP ++;
-					if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+					if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 					ShowBigLabel(2, false, false, playerx-_dirx, playery-_diry);
 				} else {
 					ShowBigLabel(1, false, false, playerx-_dirx, playery-_diry);
@@ -790,25 +790,25 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_RING_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact3 = true;
 			ringCount++;
 			artefactUI.UpdateArtefacts();
 
 			baseCard.maxHP ++;
-			if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+			if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 			baseCard.value ++;
 			AddBonusEnemyHP();
 			if(currentHero == 4) {
 				baseCard.maxHP ++;
-				if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+				if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 				ShowBigLabel(2, false, false, playerx-_dirx, playery-_diry);
 			} else {
 				ShowBigLabel(1, false, false, playerx-_dirx, playery-_diry);
 			}
 			baseCard.setHP(baseCard.value, false, false);
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -821,26 +821,26 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_BRACER_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact8 = true;
 			bracerCount++;
 			artefactUI.UpdateArtefacts();
 
 			if(currentHero != 4) {
 				baseCard.maxArmor ++;
-				if(baseCard.maxArmor > CHESTENEMY_ID) { baseCard.maxArmor = CHESTENEMY_ID; }
+				if(baseCard.maxArmor > 50) { baseCard.maxArmor = 50; }
 				baseCard.armor ++;
 				baseCard.setArmor(baseCard.armor);
 				ShowBigLabel(1, false, true, playerx-_dirx, playery-_diry);
 			} else {
 				baseCard.maxHP ++;
-				if(baseCard.maxHP > CHESTENEMY_ID) { baseCard.maxHP = CHESTENEMY_ID; }
+				if(baseCard.maxHP > 50) { baseCard.maxHP = 50; }
 				baseCard.value ++;
 				baseCard.setHP(baseCard.value, false, false);
 				ShowBigLabel(1, false, false, playerx-_dirx, playery-_diry);
 			}
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -853,12 +853,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_POISON_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact4 = true;
 			poisonProtection = true;
 			artefactUI.UpdateArtefacts();
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -871,12 +871,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_GOLD_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact5 = true;
 			bonusGold = true;
 			artefactUI.UpdateArtefacts();
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -889,12 +889,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_LIGHT_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact6 = true;
 			canLightning = true;
 			artefactUI.UpdateArtefacts();
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -907,12 +907,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_METEOR_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact11 = true;
 			canArtMeteor = true;
 			artefactUI.UpdateArtefacts();
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -925,12 +925,12 @@ public partial class CardManager : MonoBehaviour{
 		} else if(curType == ARTEFACT_SKILLS_ID) {
 			AudioManager.instance.PlaySound("Click");
 			AudioManager.instance.PlaySound("Magic");
-			cur_score = cur_score + CHESTENEMY_ID;
+			cur_score = cur_score + 50;
 			values.artefact7 = true;
 			bonusSkillExp = true;
 			artefactUI.UpdateArtefacts();
 			
-			if(values.mission1 == ENERGY_SPELL_ID || values.mission2 == ENERGY_SPELL_ID || values.mission3 == ENERGY_SPELL_ID) {
+			if(values.mission1 == 14 || values.mission2 == 14 || values.mission3 == 14) {
 				values.curArtFind += 1;
 				if(values.curArtFind > values.maxArtFind) { values.curArtFind = values.maxArtFind; }
 			}
@@ -983,7 +983,7 @@ public partial class CardManager : MonoBehaviour{
 				Instantiate(hpCircleFX).transform.position = cardPositions[playerx, playery];
 			}
 		// ВРАГИ
-		} else if(curType == 6 || curType == 7 || curType == MONSTER_EYE_ID || curType == SPIDER_ID || curType == 8 || curType == BOSS2_ID || curType == 5 || curType == ICE_ENEMY_ID || curType == SHAMAN_ENEMY_ID || curType == PUDGE_ENEMY_ID || curType == EGGS_ID || curType == BOSS3_ID || curType == BOSS4_ID || curType == POISON_TRAP_ID || curType == SHEEP_ID || curType == GOBLIN1_ID || curType == CHESTENEMY_ID || curType == BOSS5_ID || curType == IMP_ENEMY_ID || curType == BOSS_GOBLIN_ID || curType == CRYSTAL_ENEMY_ID) {
+		} else if(curType == SKELETON1_ID || curType == SKELETON2_ID || curType == MONSTER_EYE_ID || curType == SPIDER_ID || curType == BOSS1_ID || curType == BOSS2_ID || curType == TRAP1_ID || curType == ICE_ENEMY_ID || curType == SHAMAN_ENEMY_ID || curType == PUDGE_ENEMY_ID || curType == EGGS_ID || curType == BOSS3_ID || curType == BOSS4_ID || curType == POISON_TRAP_ID || curType == SHEEP_ID || curType == GOBLIN1_ID || curType == CHESTENEMY_ID || curType == BOSS5_ID || curType == IMP_ENEMY_ID || curType == BOSS_GOBLIN_ID || curType == CRYSTAL_ENEMY_ID) {
 			// LS
 			if(currentHero == 1) { (baseCard as Hero1Card).needls = true; }
 			else if(currentHero == 2) { (baseCard as Hero2Card).needls = true; }
@@ -1000,7 +1000,7 @@ public partial class CardManager : MonoBehaviour{
 						if(baseCard.cury > 0) {
 							BaseCard card = cards[baseCard.curx, baseCard.cury-1].GetComponent<BaseCard>();
 							int type = card.type;
-							if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
+							if(type == SKELETON1_ID || type == SKELETON2_ID || type == MONSTER_EYE_ID || type == SPIDER_ID || type == BOSS1_ID || type == BOSS2_ID || type == TRAP1_ID || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 								Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx, baseCard.cury-1];
 								int newvalue = card.value - (int)(card.value*bonusAtk);
 								if(newvalue == card.value) { newvalue = card.value - 1; }
@@ -1011,7 +1011,7 @@ public partial class CardManager : MonoBehaviour{
 					} else if(playery-_diry < baseCard.cury && baseCard.cury < maxi-1) {
 						BaseCard card = cards[baseCard.curx, baseCard.cury+1].GetComponent<BaseCard>();
 						int type = card.type;
-						if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
+						if(type == SKELETON1_ID || type == SKELETON2_ID || type == MONSTER_EYE_ID || type == SPIDER_ID || type == BOSS1_ID || type == BOSS2_ID || type == TRAP1_ID || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 							Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx, baseCard.cury+1];
 							int newvalue = card.value - (int)(card.value*bonusAtk);
 							if(newvalue == card.value) { newvalue = card.value - 1; }
@@ -1026,7 +1026,7 @@ public partial class CardManager : MonoBehaviour{
 						if(baseCard.curx > 0) {
 							BaseCard card = cards[baseCard.curx-1, baseCard.cury].GetComponent<BaseCard>();
 							int type = card.type;
-							if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
+							if(type == SKELETON1_ID || type == SKELETON2_ID || type == MONSTER_EYE_ID || type == SPIDER_ID || type == BOSS1_ID || type == BOSS2_ID || type == TRAP1_ID || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 								Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx-1, baseCard.cury];
 								int newvalue = card.value - (int)(card.value*bonusAtk);
 								if(newvalue == card.value) { newvalue = card.value - 1; }
@@ -1037,7 +1037,7 @@ public partial class CardManager : MonoBehaviour{
 					} else if(playerx-_dirx < baseCard.curx && baseCard.curx < maxi-1) {
 						BaseCard card = cards[baseCard.curx+1, baseCard.cury].GetComponent<BaseCard>();
 						int type = card.type;
-						if(type == 6 || type == 7 || type == MONSTER_EYE_ID || type == SPIDER_ID || type == 8 || type == BOSS2_ID || type == 5 || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
+						if(type == SKELETON1_ID || type == SKELETON2_ID || type == MONSTER_EYE_ID || type == SPIDER_ID || type == BOSS1_ID || type == BOSS2_ID || type == TRAP1_ID || type == ICE_ENEMY_ID || type == SHAMAN_ENEMY_ID || type == PUDGE_ENEMY_ID || type == EGGS_ID || type == BOSS3_ID || type == BOSS4_ID || type == POISON_TRAP_ID || type == SHEEP_ID || type == GOBLIN1_ID || type == CHESTENEMY_ID || type == BOSS5_ID || type == IMP_ENEMY_ID || type == BOSS_GOBLIN_ID || type == CRYSTAL_ENEMY_ID) {
 							Instantiate(hitEnemyFX).transform.position = cardPositions[baseCard.curx+1, baseCard.cury];
 							int newvalue = card.value - (int)(card.value*bonusAtk);
 							if(newvalue == card.value) { newvalue = card.value - 1; }
@@ -1051,19 +1051,19 @@ public partial class CardManager : MonoBehaviour{
 			AudioManager.instance.PlaySound("Hit");
 			cur_score = cur_score + 1;
 			if(currentHero == 5 && skill3open) { skill3hero5.bonushp += 1; skill3hero5.UpdateBonus();}
-			if(curType == 8 || curType == BOSS2_ID || curType == BOSS3_ID || curType == BOSS4_ID || curType == BOSS5_ID || curType == BOSS_GOBLIN_ID) {
+			if(curType == BOSS1_ID || curType == BOSS2_ID || curType == BOSS3_ID || curType == BOSS4_ID || curType == BOSS5_ID || curType == BOSS_GOBLIN_ID) {
 				if(canArtBoss) {
 					for(int i = 0; i < maxi; i++) {
 						for(int j = 0; j < maxj; j++) {
 							if(cards[i,j] != null){
 								BaseCard card = cards[i,j].GetComponent<BaseCard>();
 								int ctype = card.type;
-								if(ctype == 6 || ctype == 7 || ctype == MONSTER_EYE_ID || ctype == SPIDER_ID || ctype == ICE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == PUDGE_ENEMY_ID || ctype == GOBLIN1_ID || ctype == CHESTENEMY_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
+								if(ctype == SKELETON1_ID || ctype == SKELETON2_ID || ctype == MONSTER_EYE_ID || ctype == SPIDER_ID || ctype == ICE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == PUDGE_ENEMY_ID || ctype == GOBLIN1_ID || ctype == CHESTENEMY_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
 									int newvalue = 1;
 									if(currentLevel > 3) { newvalue+=1; }
 									if(currentLevel > 6) { newvalue+=1; }
 									if(currentLevel > 9) { newvalue+=1; }
-									if(currentLevel > CHEST1_ID) { newvalue+=1; }
+									if(currentLevel > 13) { newvalue+=1; }
 									newvalue = card.value - newvalue;
 									if(newvalue < 1) { newvalue = 1; }
 									card.setHP(newvalue, false, false);
@@ -1080,7 +1080,7 @@ public partial class CardManager : MonoBehaviour{
 				}
 				bossTextUI.text = nextBossCount.ToString();
 			}
-			if(curType != POISON_TRAP_ID && curType != 5 && currentHero == 2 && !armageddonMode) {
+			if(curType != POISON_TRAP_ID && curType != TRAP1_ID && currentHero == 2 && !armageddonMode) {
 				if((cards[playerx, playery].GetComponent<BaseCard>() as Hero2Card).switchWolf) { skill1hero2.UpdateFill(); }
 			}
 
@@ -1101,14 +1101,14 @@ public partial class CardManager : MonoBehaviour{
 				poisonDamage = 1;
 				if(currentHero == 3) { poisonDamage = curValue; }
 				if(currentHero == 3) { curValue = 0; }	// не получаем урона
-			} else if(curType == 6 || curType == 7 || curType == PUDGE_ENEMY_ID) {
+			} else if(curType == SKELETON1_ID || curType == SKELETON2_ID || curType == PUDGE_ENEMY_ID) {
 				if(currentHero == 3) { (baseCard as Hero3Card).isUndeadRegen = true; }
 			}
 
 			int currentgold = curValue * coinMultiplier;
 			if(bonusGold) { currentgold = (int)(currentgold*1.6); }
 			if(values.pSkill1 > 0) { currentgold += (int)(currentgold*(values.bonusGold/100f)); }
-			if(values.mission1 == MONSTER_EYE_ID || values.mission2 == MONSTER_EYE_ID || values.mission3 == MONSTER_EYE_ID) {
+			if(values.mission1 == 10 || values.mission2 == 10 || values.mission3 == 10) {
 				values.curCoinsCol += currentgold;
 				if(values.curCoinsCol > values.maxCoinsCol) { values.curCoinsCol = values.maxCoinsCol; }
 			}
@@ -1119,11 +1119,11 @@ public partial class CardManager : MonoBehaviour{
 				if(!values.A3) { values.A3 = true; }
 			}
 			coinsText.setCoins (curCoins, coinMultiplier);
-			ReceiveExp(POISON_TRAP_ID);
+			ReceiveExp(20);
 			if(currentHero == 1) {
 				int rndBlock = Random.Range(0,100);
 				int block = l_blockChance;
-				if(block > CHESTENEMY_ID) { block = CHESTENEMY_ID; }
+				if(block > 50) { block = 50; }
 				if(rndBlock < block && baseCard.armor > 0 && curValue > 0) {
 					Instantiate(labels, cardPositions[playerx-_dirx, playery-_diry], Quaternion.identity);
 					if(values.hero1CurBody == 2) { baseCard.setArmor(baseCard.armor+2); }
@@ -1222,7 +1222,7 @@ public partial class CardManager : MonoBehaviour{
 			for(int jg = 0; jg < maxj; jg++) {
 				if(cards[ig,jg] != null) {
 					BaseCard card = cards[ig,jg].GetComponent<BaseCard>();
-					if(card.type == 5) {
+					if(card.type == TRAP1_ID) {
 						if((card as TrapCard).isOpen) {
 							(card as TrapCard).isOpen = false;
 							(card as TrapCard).prevValue = (card as TrapCard).value;
@@ -1240,9 +1240,9 @@ public partial class CardManager : MonoBehaviour{
 							if(card.curx > 0) {	// left
 								if(cards[card.curx-1, card.cury] != null) {
 									int ctype = cards[card.curx-1, card.cury].GetComponent<BaseCard>().type;
-									if(ctype == 8 || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == 6 || ctype == 7 || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
+									if(ctype == BOSS1_ID || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == SKELETON1_ID || ctype == SKELETON2_ID || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
 										int newvalue = cards[card.curx-1, card.cury].GetComponent<BaseCard>().value + 1;
-										if(newvalue > BEE_NEST) { newvalue = BEE_NEST; }
+										if(newvalue > 40) { newvalue = 40; }
 										ShowLabelsInst(1, false, card.curx-1, card.cury, false);
 										cards[card.curx-1, card.cury].GetComponent<BaseCard>().setHP(newvalue, false, false);
 									}
@@ -1251,9 +1251,9 @@ public partial class CardManager : MonoBehaviour{
 							if(card.curx < maxi-1) {	// right
 								if(cards[card.curx+1, card.cury] != null) {
 									int ctype = cards[card.curx+1, card.cury].GetComponent<BaseCard>().type;
-									if(ctype == 8 || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == 6 || ctype == 7 || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
+									if(ctype == BOSS1_ID || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == SKELETON1_ID || ctype == SKELETON2_ID || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
 										int newvalue = cards[card.curx+1, card.cury].GetComponent<BaseCard>().value + 1;
-										if(newvalue > BEE_NEST) { newvalue = BEE_NEST; }
+										if(newvalue > 40) { newvalue = 40; }
 										ShowLabelsInst(1, false, card.curx+1, card.cury, false);
 										cards[card.curx+1, card.cury].GetComponent<BaseCard>().setHP(newvalue, false, false);
 									}
@@ -1262,9 +1262,9 @@ public partial class CardManager : MonoBehaviour{
 							if(card.cury > 0) {	// up
 								if(cards[card.curx, card.cury-1] != null) {
 									int ctype = cards[card.curx, card.cury-1].GetComponent<BaseCard>().type;
-									if(ctype == 8 || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == 6 || ctype == 7 || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
+									if(ctype == BOSS1_ID || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == SKELETON1_ID || ctype == SKELETON2_ID || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
 										int newvalue = cards[card.curx, card.cury-1].GetComponent<BaseCard>().value + 1;
-										if(newvalue > BEE_NEST) { newvalue = BEE_NEST; }
+										if(newvalue > 40) { newvalue = 40; }
 										ShowLabelsInst(1, false, card.curx, card.cury-1, false);
 										cards[card.curx, card.cury-1].GetComponent<BaseCard>().setHP(newvalue, false, false);
 									}
@@ -1273,9 +1273,9 @@ public partial class CardManager : MonoBehaviour{
 							if(card.cury < maxi-1) {	// down
 								if(cards[card.curx, card.cury+1] != null) {
 									int ctype = cards[card.curx, card.cury+1].GetComponent<BaseCard>().type;
-									if(ctype == 8 || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == 6 || ctype == 7 || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
+									if(ctype == BOSS1_ID || ctype == BOSS2_ID || ctype == BOSS3_ID || ctype == BOSS4_ID || ctype == EGGS_ID || ctype == ICE_ENEMY_ID || ctype == MONSTER_EYE_ID || ctype == BOSS_GOBLIN_ID || ctype == PUDGE_ENEMY_ID || ctype == SHAMAN_ENEMY_ID || ctype == SKELETON1_ID || ctype == SKELETON2_ID || ctype == SPIDER_ID || ctype == BEE_NEST || ctype == GOBLIN1_ID || ctype == BOSS5_ID || ctype == IMP_ENEMY_ID || ctype == CRYSTAL_ENEMY_ID) {
 										int newvalue = cards[card.curx, card.cury+1].GetComponent<BaseCard>().value + 1;
-										if(newvalue > BEE_NEST) { newvalue = BEE_NEST; }
+										if(newvalue > 40) { newvalue = 40; }
 										ShowLabelsInst(1, false, card.curx, card.cury+1, false);
 										cards[card.curx, card.cury+1].GetComponent<BaseCard>().setHP(newvalue, false, false);
 									}
@@ -1289,7 +1289,7 @@ public partial class CardManager : MonoBehaviour{
 							if(card.curx > 0) {	// left
 								if(cards[card.curx-1, card.cury] != null) {
 									int ctype = cards[card.curx-1, card.cury].GetComponent<BaseCard>().type;
-									if(ctype == 4 || ctype == HP_POTION2_ID || ctype == 9 || ctype == ARMOR2_ID) {
+									if(ctype == HP_POTION1_ID || ctype == HP_POTION2_ID || ctype == ARMOR1_ID || ctype == ARMOR2_ID) {
 										int newvalue = cards[card.curx-1, card.cury].GetComponent<BaseCard>().value - 1;
 										if(newvalue < 1) { newvalue = 1; }
 										ShowLabelsInst(1, true, card.curx-1, card.cury, false);
@@ -1300,7 +1300,7 @@ public partial class CardManager : MonoBehaviour{
 							if(card.curx < maxi-1) {	// right
 								if(cards[card.curx+1, card.cury] != null) {
 									int ctype = cards[card.curx+1, card.cury].GetComponent<BaseCard>().type;
-									if(ctype == 4 || ctype == HP_POTION2_ID || ctype == 9 || ctype == ARMOR2_ID) {
+									if(ctype == HP_POTION1_ID || ctype == HP_POTION2_ID || ctype == ARMOR1_ID || ctype == ARMOR2_ID) {
 										int newvalue = cards[card.curx+1, card.cury].GetComponent<BaseCard>().value - 1;
 										if(newvalue < 1) { newvalue = 1; }
 										ShowLabelsInst(1, true, card.curx+1, card.cury, false);
@@ -1311,7 +1311,7 @@ public partial class CardManager : MonoBehaviour{
 							if(card.cury > 0) {	// up
 								if(cards[card.curx, card.cury-1] != null) {
 									int ctype = cards[card.curx, card.cury-1].GetComponent<BaseCard>().type;
-									if(ctype == 4 || ctype == HP_POTION2_ID || ctype == 9 || ctype == ARMOR2_ID) {
+									if(ctype == HP_POTION1_ID || ctype == HP_POTION2_ID || ctype == ARMOR1_ID || ctype == ARMOR2_ID) {
 										int newvalue = cards[card.curx, card.cury-1].GetComponent<BaseCard>().value - 1;
 										if(newvalue < 1) { newvalue = 1; }
 										ShowLabelsInst(1, true, card.curx, card.cury-1, false);
@@ -1322,7 +1322,7 @@ public partial class CardManager : MonoBehaviour{
 							if(card.cury < maxi-1) {	// down
 								if(cards[card.curx, card.cury+1] != null) {
 									int ctype = cards[card.curx, card.cury+1].GetComponent<BaseCard>().type;
-									if(ctype == 4 || ctype == HP_POTION2_ID || ctype == 9 || ctype == ARMOR2_ID) {
+									if(ctype == HP_POTION1_ID || ctype == HP_POTION2_ID || ctype == ARMOR1_ID || ctype == ARMOR2_ID) {
 										int newvalue = cards[card.curx, card.cury+1].GetComponent<BaseCard>().value - 1;
 										if(newvalue < 1) { newvalue = 1; }
 										ShowLabelsInst(1, true, card.curx, card.cury+1, false);
