@@ -20,18 +20,18 @@ public partial class CardManager : MonoBehaviour
       
 
         //внесение на поле карт игрока
-        if (_type == 1)
+        if (_type == HERO_ID)
         {
             if (currentHero == 1)
             {
                 newCard = Instantiate(card1, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
-                card.value = MONSTER_EYE_ID;
-                card.maxHP = MONSTER_EYE_ID;
+                card.value = 10;
+                card.maxHP = 10;
                 if (values.artefact3)
                 {
-                    card.value = ARMOR2_ID;
-                    card.maxHP = ARMOR2_ID;
+                    card.value = 15;
+                    card.maxHP = 15;
                     AddBonusEnemyHP();
                     values.a_art3 = true;
                     if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 && !values.A8)
@@ -63,12 +63,12 @@ public partial class CardManager : MonoBehaviour
             {
                 newCard = Instantiate(hero2, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
-                card.value = MONSTER_EYE_ID;
-                card.maxHP = MONSTER_EYE_ID;
+                card.value = 10;
+                card.maxHP = 10;
                 if (values.artefact3)
                 {
-                    card.value = ARMOR2_ID;
-                    card.maxHP = ARMOR2_ID;
+                    card.value = 15;
+                    card.maxHP = 15;
                     AddBonusEnemyHP();
                     values.a_art3 = true;
                     if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 && !values.A8)
@@ -100,12 +100,12 @@ public partial class CardManager : MonoBehaviour
             {
                 newCard = Instantiate(hero3, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
-                card.value = MONSTER_EYE_ID;
-                card.maxHP = MONSTER_EYE_ID;
+                card.value = 10;
+                card.maxHP = 10;
                 if (values.artefact3)
                 {
-                    card.value = ARMOR2_ID;
-                    card.maxHP = ARMOR2_ID;
+                    card.value = 15;
+                    card.maxHP = 15;
                     AddBonusEnemyHP();
                     values.a_art3 = true;
                     if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 && !values.A8)
@@ -141,8 +141,8 @@ public partial class CardManager : MonoBehaviour
             {
                 newCard = Instantiate(hero4, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
-                card.value = ARMOR2_ID;
-                card.maxHP = ARMOR2_ID;
+                card.value = 15;
+                card.maxHP = 15;
                 if (values.artefact3)
                 {
                     card.value += 5;
@@ -178,13 +178,13 @@ public partial class CardManager : MonoBehaviour
             {
                 newCard = Instantiate(valkyriePrafab, _pos, new Quaternion(0, 0, 0, 1));
                 card = newCard.GetComponent<BaseCard>();
-                card.value = MONSTER_EYE_ID;
-                card.maxHP = MONSTER_EYE_ID;
+                card.value = 10;
+                card.maxHP = 10;
 
                 if (values.artefact3)
                 {
-                    card.value = ARMOR2_ID;
-                    card.maxHP = ARMOR2_ID;
+                    card.value = 15;
+                    card.maxHP = 15;
                     AddBonusEnemyHP();
                     values.a_art3 = true;
                     if (values.a_art1 && values.a_art2 && values.a_art3 && values.a_art4 && values.a_art5 && values.a_art6 && values.a_art7 && values.a_art8 && !values.A8)
@@ -215,14 +215,14 @@ public partial class CardManager : MonoBehaviour
         }
 
         //внесение на поле бочек
-        else if (_type == 2)
+        else if (_type == BARREL_ID)
         {
             newCard = Instantiate(barrel1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
         }
 
         //внесение на поле монет
-        else if (_type == 3)
+        else if (_type == COINS_ID)
         {
             newCard = Instantiate(coins1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
@@ -237,20 +237,20 @@ public partial class CardManager : MonoBehaviour
         }
 
         //внесение на поле 1-ого потиона
-        else if (_type == 4)
+        else if (_type == HP_POTION1_ID)
         {
             newCard = Instantiate(hpPotion1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(2, 5);
             card.value += hppCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
         //внесение на поле ловушки
-        else if (_type == 5)
+        else if (_type == TRAP1_ID)
         {
             newCard = Instantiate(trap1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
@@ -267,22 +267,22 @@ public partial class CardManager : MonoBehaviour
             {
                 card.value++;
             }
-            if (currentLevel > CHEST1_ID)
+            if (currentLevel > 13)
             {
                 card.value++;
             }
-            if (currentLevel > HP_POTION2_ID)
+            if (currentLevel > 16)
             {
                 card.value++;
             }
-            if (currentLevel > FOOD1_ID)
+            if (currentLevel > 18)
             {
                 card.value++;
             }
         }
 
         //внесение на поле 2-ого монстра
-        else if (_type == 6)
+        else if (_type == SKELETON1_ID)
         {
             newCard = Instantiate(card2, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
@@ -290,14 +290,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < CRYSTALS3_ID)
+                if (cur < 35)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -310,14 +310,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < ARTEFACT_POISON_ID)
+                if (cur < 25)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -326,9 +326,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(crystal_enemy_pf, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -338,9 +338,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(chestenemy, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 4 + bonusEnemyHP + gm2bonus);
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -357,19 +357,19 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < ARTEFACT_POISON_ID)
+                if (cur < 25)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
         //внесение на поле 5-ого монстра
-        else if (_type == 7)
+        else if (_type == SKELETON2_ID)
         {
             newCard = Instantiate(card3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
@@ -378,20 +378,20 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < ARTEFACT_POISON_ID)
+                if (cur < 25)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
 
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
         //внесение на поле 1 - ого босса
-        else if (_type == 8)
+        else if (_type == BOSS1_ID)
         {
             newCard = Instantiate(boss1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
@@ -427,15 +427,15 @@ public partial class CardManager : MonoBehaviour
         }
 
         //внесение на поле 1-ого щита
-        else if (_type == 9)
+        else if (_type == ARMOR1_ID)
         {
             newCard = Instantiate(shield1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 5);
             card.value += armorCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -452,14 +452,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < ARTEFACT_POISON_ID)
+                if (cur < 25)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -473,14 +473,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < ARTEFACT_POISON_ID)
+                if (cur < 25)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -490,9 +490,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(fire1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 2 + bonusEnemyHP + gm2bonus);
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -523,9 +523,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(energy1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus + fbonushp, 2 + bonusEnemyHP + gm2bonus);
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -536,9 +536,9 @@ public partial class CardManager : MonoBehaviour
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 5);
             card.value += armorCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -549,9 +549,9 @@ public partial class CardManager : MonoBehaviour
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(3, 6);
             card.value += hppCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -589,9 +589,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(poison1, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + gm2bonus, 3 + bonusEnemyHP + gm2bonus);
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -732,14 +732,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < CRYSTALS3_ID)
+                if (cur < 35)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -749,9 +749,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(enemy6, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + fbonushp, 4 + gm2bonus);
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -761,9 +761,9 @@ public partial class CardManager : MonoBehaviour
             newCard = Instantiate(enemy7, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1 + fbonushp, 4 + gm2bonus);
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -780,14 +780,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < CRYSTALS3_ID)
+                if (cur < 35)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -804,14 +804,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 6)
             {
                 int cur = UnityEngine.Random.Range(0, 100);
-                if (cur < CRYSTALS3_ID)
+                if (cur < 35)
                 {
                     card.value += UnityEngine.Random.Range(1, 4);
                 }
             }
-            if (card.value > BEE_NEST)
+            if (card.value > 40)
             {
-                card.value = BEE_NEST;
+                card.value = 40;
             }
         }
 
@@ -828,7 +828,7 @@ public partial class CardManager : MonoBehaviour
         {
             newCard = Instantiate(swordcard, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
-            card.value = UnityEngine.Random.Range(2 + bonusEnemyHP, MONSTER_EYE_ID + bonusEnemyHP);
+            card.value = UnityEngine.Random.Range(2 + bonusEnemyHP, 10 + bonusEnemyHP);
         }
 
         //внесение на поле яиц
@@ -846,9 +846,9 @@ public partial class CardManager : MonoBehaviour
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(1, 4);
             card.value += crystalCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -859,9 +859,9 @@ public partial class CardManager : MonoBehaviour
             card = newCard.GetComponent<BaseCard>();
             card.value = UnityEngine.Random.Range(5, 8);
             card.value += crystalCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -870,11 +870,11 @@ public partial class CardManager : MonoBehaviour
         {
             newCard = Instantiate(crystals3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
-            card.value = UnityEngine.Random.Range(MONSTER_EYE_ID, ARMOR2_ID);
+            card.value = UnityEngine.Random.Range(10, 15);
             card.value += crystalCount;
-            if (card.value > POISON_TRAP_ID)
+            if (card.value > 20)
             {
-                card.value = POISON_TRAP_ID;
+                card.value = 20;
             }
         }
 
@@ -891,7 +891,7 @@ public partial class CardManager : MonoBehaviour
         {
             newCard = Instantiate(coins3, _pos, new Quaternion(0, 0, 0, 1));
             card = newCard.GetComponent<BaseCard>();
-            card.value = UnityEngine.Random.Range(8, FIRE_SPELL_ID);
+            card.value = UnityEngine.Random.Range(8, 12);
         }
 
         //внесение на поле 5 - ого босса
