@@ -109,14 +109,14 @@ public partial class CardManager : MonoBehaviour
 
     public int GetNextCardTypeArmg()
     {
-        int cardType = UnityEngine.Random.Range(1, FIRE_SPELL_ID);
+        int cardType = UnityEngine.Random.Range(1, 12);
         if (cardType == 1)
         {
-            return 6;
+            return SKELETON1_ID;
         }
         else if (cardType == 2)
         {
-            return 7;
+            return SKELETON2_ID;
         }
         else if (cardType == 3)
         {
@@ -131,7 +131,7 @@ public partial class CardManager : MonoBehaviour
             if(currentLevel > 2)
                 return ICE_ENEMY_ID;
             else
-                return 6;
+                return SKELETON1_ID;
         }
         else if (cardType == 5)
         {
@@ -167,14 +167,14 @@ public partial class CardManager : MonoBehaviour
             if (currentLevel > 2)
                 return EGGS_ID;
             else
-                return 7;
+                return SKELETON2_ID;
         }
-        else if (cardType == MONSTER_EYE_ID)
+        else if (cardType == 10)
         {
             if (currentLevel > 5)
                 return IMP_ENEMY_ID ;
             else
-                return 6; 
+                return SKELETON1_ID; 
         }
         else
         {
@@ -182,7 +182,7 @@ public partial class CardManager : MonoBehaviour
             {
                 int sr = UnityEngine.Random.Range(0, 100);
 
-                if (sr < POISON_TRAP_ID)
+                if (sr < 20)
                     return CRYSTAL_ENEMY_ID;
                 else
                     return GOBLIN1_ID;
@@ -210,7 +210,7 @@ public partial class CardManager : MonoBehaviour
             {
                 if (curRegen < 3)
                 {
-                    if (enemiesCount >= FIRE_SPELL_ID)
+                    if (enemiesCount >= 12)
                         needhp = true;
                     else if(enemiesCount >= 8 && curRegen < 1)
                         needhp = true;
@@ -219,8 +219,8 @@ public partial class CardManager : MonoBehaviour
 
 			if (nextBossCount <= 0) {
                 maxNextBossMoves++;
-                if (maxNextBossMoves > POISON_TRAP_ID)
-                    maxNextBossMoves = POISON_TRAP_ID;
+                if (maxNextBossMoves > 20)
+                    maxNextBossMoves = 20;
 
                 bonusBossHP = bonusBossHP + 1;
                 if(currentLevel > 6)
@@ -252,7 +252,7 @@ public partial class CardManager : MonoBehaviour
 
 				bossType = nextBoss;
 				if (nextBoss == 1) {
-					return 8;
+					return BOSS1_ID;
 				} else if (nextBoss == 2) {
 					return BOSS2_ID;
 				} else if (nextBoss == 3) {
@@ -302,11 +302,11 @@ public partial class CardManager : MonoBehaviour
                 int type = UnityEngine.Random.Range(1,5);
                 int cardType = 0;
                 if (type == 1)
-                    cardType = 4;
+                    cardType = HP_POTION1_ID;
                 else if (type == 2)
                     cardType = HP_POTION2_ID;
                 else if (type == 3)
-                    cardType = 9;
+                    cardType = ARMOR1_ID;
                 else if (type == 4)
                     cardType = ARMOR2_ID;
 
@@ -315,14 +315,14 @@ public partial class CardManager : MonoBehaviour
 
             if (enemiesCount < minEnemiesCount && !isReloading)
             {
-                int cardTypeD = UnityEngine.Random.Range(1, FIRE_SPELL_ID);
+                int cardTypeD = UnityEngine.Random.Range(1, 12);
                 if (cardTypeD == 1)
                 {
-                    return 6;
+                    return SKELETON1_ID;
                 }
                 else if (cardTypeD == 2)
                 {
-                    return 7;
+                    return SKELETON2_ID;
                 }
                 else if (cardTypeD == 3)
                 {
@@ -337,7 +337,7 @@ public partial class CardManager : MonoBehaviour
                     if (currentLevel > 2)
                         return ICE_ENEMY_ID;
                     else
-                        return 6;
+                        return SKELETON1_ID;
                 }
                 else if (cardTypeD == 5)
                 {
@@ -373,22 +373,22 @@ public partial class CardManager : MonoBehaviour
                     if (currentLevel > 2)
                         return EGGS_ID;
                     else
-                        return 7;
+                        return SKELETON2_ID;
                 }
-                else if (cardTypeD == MONSTER_EYE_ID)
+                else if (cardTypeD == 10)
                 {
                     if (currentLevel > 5)
                         return IMP_ENEMY_ID;
                     else
-                        return 6;
+                        return SKELETON1_ID;
                 }
-                else if (cardTypeD == SPIDER_ID)
+                else if (cardTypeD == 11)
                 {
                     if (currentLevel > 7)
                     {
                         int sr = UnityEngine.Random.Range(0, 100);
 
-                        if (sr < POISON_TRAP_ID)
+                        if (sr < 20)
                             return CRYSTAL_ENEMY_ID;
                         else
                             return GOBLIN1_ID;
@@ -401,15 +401,15 @@ public partial class CardManager : MonoBehaviour
             while (true) {
 				int rand1 = UnityEngine.Random.Range (0, 100);
 
-				if (rand1 < POISON_TRAP_ID) {
-					int cardType = UnityEngine.Random.Range(1, FIRE_SPELL_ID);
+				if (rand1 < 20) {
+					int cardType = UnityEngine.Random.Range(1, 12);
                     if (cardType == 1)
                     {
-                        return 6;
+                        return SKELETON1_ID;
                     }
                     else if (cardType == 2)
                     {
-                        return 7;
+                        return SKELETON2_ID;
                     }
                     else if (cardType == 3)
                     {
@@ -424,7 +424,7 @@ public partial class CardManager : MonoBehaviour
                         if (currentLevel > 2)
                             return ICE_ENEMY_ID;
                         else
-                            return 6;
+                            return SKELETON1_ID;
                     }
                     else if (cardType == 5)
                     {
@@ -447,20 +447,20 @@ public partial class CardManager : MonoBehaviour
                         else
                             return MONSTER_EYE_ID;
                     }
-                    else if (cardType == MONSTER_EYE_ID)
+                    else if (cardType == 10)
                     {
                         if (currentLevel > 5)
                             return IMP_ENEMY_ID;
                         else
-                            return 6;
+                            return SKELETON1_ID;
                     }
-                    else if (cardType == SPIDER_ID)
+                    else if (cardType == 11)
                     {
                         if (currentLevel > 7)
                         {
                             int sr = UnityEngine.Random.Range(0, 100);
 
-                            if (sr < POISON_TRAP_ID)
+                            if (sr < 20)
                                 return CRYSTAL_ENEMY_ID;
                             else
                                 return GOBLIN1_ID;
@@ -468,14 +468,14 @@ public partial class CardManager : MonoBehaviour
                         else
                             return GOBLIN1_ID;
                     }
-				}	else if (rand1 < CHESTENEMY_ID) {
+				}	else if (rand1 < 50) {
 					int rand = UnityEngine.Random.Range (1, 4);
 					if (rand == 1 && curRegen < 3) {
 
                         int cardType = UnityEngine.Random.Range(1, 5);
                         if (cardType == 1)
                         {
-                            return 4;
+                            return HP_POTION1_ID;
                         }
                         else if (cardType == 2)
                         {
@@ -502,7 +502,7 @@ public partial class CardManager : MonoBehaviour
                    
                         if (cardType == 1)
                         {
-                            return 9;
+                            return ARMOR1_ID;
                         }
                         else if (cardType == 2)
                         {
@@ -517,21 +517,21 @@ public partial class CardManager : MonoBehaviour
 					} else {
 						int cardType = UnityEngine.Random.Range (0, 100);
 						if (cardType < 50) {
-							return 3;
+							return COINS_ID;
 						} else if (cardType < 70) {
 							return COINS2_ID;
 						} else if (cardType < 90) {
 							return COINS3_ID;
 						} else {
-							return 2;
+							return BARREL_ID;
 						}
 					}
-				} else if (rand1 < DOOR_ID && curTraps < 2) {
+				} else if (rand1 < 65 && curTraps < 2) {
 
 
 					int rnd = UnityEngine.Random.Range (1,3);
 					if (rnd == 1) {
-						return 5;
+						return TRAP1_ID;
 					} else if(rnd == 2){
                         if (currentHero == 3)
                         {
@@ -560,7 +560,7 @@ public partial class CardManager : MonoBehaviour
 				} else if (rand1 < 90) {
 					int cardType = UnityEngine.Random.Range (1, 101);
 					if (cardType < 35) {
-						return 2;
+						return BARREL_ID;
 					} else if (cardType < 50) {
                         if (!isExpAlive)
                         {
@@ -568,12 +568,12 @@ public partial class CardManager : MonoBehaviour
                             return POTION_EXP;
                         }
                         else
-                            return 2;
+                            return BARREL_ID;
 					} else if (cardType < 80 && curRegen < 3) {
                         int cardType1 = UnityEngine.Random.Range(1, 4);
                         if (cardType1 == 1)
                         {
-                            return 9;
+                            return ARMOR1_ID;
                         }
                         else if (cardType1 == 2)
                         {
@@ -587,7 +587,7 @@ public partial class CardManager : MonoBehaviour
                     int cardType2 = UnityEngine.Random.Range(0, 100);
                     if (cardType2 < 70)
                     {
-                        return 3;
+                        return COINS_ID;
                     }
                     else if (cardType2 < 95)
                     {
@@ -603,7 +603,7 @@ public partial class CardManager : MonoBehaviour
 						if (!isBombAlive && bombcountdown == 0) {
 							//bomb
 							isBombAlive = true;
-                            bombcountdown = POISON_TRAP_ID;
+                            bombcountdown = 20;
                             return BOMB_ID;
 						} else {
 
@@ -612,7 +612,7 @@ public partial class CardManager : MonoBehaviour
                                 topdropcd = 10;
 
                                 bool artFound = false;
-                                int cardType6 = 3;
+                                int cardType6 = COINS_ID;
                                 if (currentLevel < 3)
                                 {
                                     int cardType7 = UnityEngine.Random.Range(0, 100);
@@ -632,7 +632,7 @@ public partial class CardManager : MonoBehaviour
                                 {
                                     while (!artFound)
                                     {
-                                        int cardType1 = UnityEngine.Random.Range(1, BOMB_ID);
+                                        int cardType1 = UnityEngine.Random.Range(1, 17);
                                         if (cardType1 == 1)
                                         {
                                             if (!needKey && currentLevel > 5)
@@ -724,7 +724,7 @@ public partial class CardManager : MonoBehaviour
                                                 cardType6 = ARTEFACT_CRYSTAL_ID;
                                             }
                                         }
-                                        else if (cardType1 == CHEST1_ID)
+                                        else if (cardType1 == 13)
                                         {
                                             if (lifestCount < 3 && currentLevel > 5)
                                             {
@@ -732,7 +732,7 @@ public partial class CardManager : MonoBehaviour
                                                 cardType6 = ARTEFACT_LIFEST_ID;
                                             }
                                         }
-                                        else if (cardType1 == ENERGY_SPELL_ID)
+                                        else if (cardType1 == 14)
                                         {
                                             if (!canArtBoss)
                                             {
@@ -740,7 +740,7 @@ public partial class CardManager : MonoBehaviour
                                                 cardType6 = ARTEFACT_BOSS_ID;
                                             }
                                         }
-                                        else if (cardType1 == ARMOR2_ID)
+                                        else if (cardType1 == 15)
                                         {
                                             if (armorCount < 5)
                                             {
@@ -749,7 +749,7 @@ public partial class CardManager : MonoBehaviour
                                             }
                                         }
 
-                                        else if (cardType1 == HP_POTION2_ID)
+                                        else if (cardType1 == 16)
                                         {
                                             if (hppCount < 5)
                                             {
@@ -772,7 +772,7 @@ public partial class CardManager : MonoBehaviour
                                     return ALTAR_ID;
                                 }
                                 else
-                                    return 2;
+                                    return BARREL_ID;
                             }
 						}
 					} else {
