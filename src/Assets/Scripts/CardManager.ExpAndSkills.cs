@@ -76,7 +76,7 @@ public partial class CardManager : MonoBehaviour
                 if (currentLevel >= 5 && !values.hero1item2open)
                     values.hero1item2open = true;
 
-                if (currentLevel >= MONSTER_EYE_ID && !values.hero1item3open)
+                if (currentLevel >= 10 && !values.hero1item3open)
                     values.hero1item3open = true;
             }
             else if (currentHero == 2)
@@ -99,7 +99,7 @@ public partial class CardManager : MonoBehaviour
                 if (currentLevel >= 5 && !values.hero2item2open)
                     values.hero2item2open = true;
 
-                if (currentLevel >= MONSTER_EYE_ID && !values.hero2item3open)
+                if (currentLevel >= 10 && !values.hero2item3open)
                     values.hero2item3open = true;
             }
             else if (currentHero == 3)
@@ -122,7 +122,7 @@ public partial class CardManager : MonoBehaviour
                 if (currentLevel >= 5 && !values.hero3item2open)
                     values.hero3item2open = true;
 
-                if (currentLevel >= MONSTER_EYE_ID && !values.hero3item3open)
+                if (currentLevel >= 10 && !values.hero3item3open)
                     values.hero3item3open = true;
             }
             else if (currentHero == 4)
@@ -145,7 +145,7 @@ public partial class CardManager : MonoBehaviour
                 if (currentLevel >= 5 && !values.hero4item2open)
                     values.hero4item2open = true;
 
-                if (currentLevel >= MONSTER_EYE_ID && !values.hero4item3open)
+                if (currentLevel >= 10 && !values.hero4item3open)
                     values.hero4item3open = true;
             }
             else if (currentHero == 5)
@@ -168,7 +168,7 @@ public partial class CardManager : MonoBehaviour
                 if (currentLevel >= 5 && !values.hero5item2open)
                     values.hero5item2open = true;
 
-                if (currentLevel >= MONSTER_EYE_ID && !values.hero5item3open)
+                if (currentLevel >= 10 && !values.hero5item3open)
                     values.hero5item3open = true;
             }
         }
@@ -194,7 +194,7 @@ public partial class CardManager : MonoBehaviour
 
                         var type = bc.type;
 
-                        if (type == 8 ||
+                        if (type == BOSS1_ID ||
                            type == BOSS2_ID ||
                            type == BOSS3_ID ||
                            type == BOSS4_ID ||
@@ -202,8 +202,8 @@ public partial class CardManager : MonoBehaviour
                            type == MONSTER_EYE_ID ||
                            type == PUDGE_ENEMY_ID ||
                            type == SHAMAN_ENEMY_ID ||
-                            type == 6 ||
-                            type == 7 ||
+                            type == SKELETON1_ID ||
+                            type == SKELETON2_ID ||
                             type == SPIDER_ID ||
                             type == BARREL_MIMIK_ID ||
                             type == CHEST_MIMIK_ID ||
@@ -213,13 +213,13 @@ public partial class CardManager : MonoBehaviour
                             type == CRYSTAL_ENEMY_ID ||
                             type == BOSS_GOBLIN_ID ||
                             type == CHESTENEMY_ID ||
-                            type == 1)
+                            type == HERO_ID)
                         {
                             if (bc.value > 0)
                             {
                                 temp = bc.value - 1;
 
-                                if (type == 1)
+                                if (type == HERO_ID)
                                 {
                                     if (currentHero == 1)
                                     {

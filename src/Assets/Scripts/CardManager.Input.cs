@@ -15,7 +15,7 @@ public partial class CardManager : MonoBehaviour
 				BaseCard component = raycastHit2D.transform.GetComponent<BaseCard>();
 				if (component != null && !isBlind)
 				 {
-					 if(component.type != 1)
+					 if(component.type != HERO_ID)
 					 {
 						needtapcalk = true;
 						longtapcount = 0f;

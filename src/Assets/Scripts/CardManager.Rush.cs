@@ -638,7 +638,7 @@ public partial class CardManager : MonoBehaviour
                 {
                     int type = cards[i, j].GetComponent<BaseCard>().type;
 
-                    if ( (type == 8) || (type == BOSS2_ID) || (type == BOSS3_ID) || (type == BOSS4_ID) || (type == EGGS_ID) || (type == ICE_ENEMY_ID) || (type == MONSTER_EYE_ID) || (type == POISON_TRAP_ID) || (type == PUDGE_ENEMY_ID) || (type == SHAMAN_ENEMY_ID) || (type == 6) || (type == 7) || (type == SPIDER_ID) || (type == 5) || (type == BARREL_MIMIK_ID) || (type == CHEST_MIMIK_ID) || (type == BEE_NEST) || (type == GOBLIN1_ID) || (type == BOSS5_ID) || (type == IMP_ENEMY_ID) || (type == CRYSTAL_ENEMY_ID) || (type == BOSS_GOBLIN_ID) )
+                    if ( (type == BOSS1_ID) || (type == BOSS2_ID) || (type == BOSS3_ID) || (type == BOSS4_ID) || (type == EGGS_ID) || (type == ICE_ENEMY_ID) || (type == MONSTER_EYE_ID) || (type == POISON_TRAP_ID) || (type == PUDGE_ENEMY_ID) || (type == SHAMAN_ENEMY_ID) || (type == SKELETON1_ID) || (type == SKELETON2_ID) || (type == SPIDER_ID) || (type == TRAP1_ID) || (type == BARREL_MIMIK_ID) || (type == CHEST_MIMIK_ID) || (type == BEE_NEST) || (type == GOBLIN1_ID) || (type == BOSS5_ID) || (type == IMP_ENEMY_ID) || (type == CRYSTAL_ENEMY_ID) || (type == BOSS_GOBLIN_ID) )
                     {
                         if (cards[i, j].GetComponent<BaseCard>().value > 1)
                             allEnemies.Add(cards[i, j].GetComponent<BaseCard>());
@@ -677,14 +677,14 @@ public partial class CardManager : MonoBehaviour
                 if (cards[i, j] != null)
                 {
                     BaseCard bc = cards[i, j].GetComponent<BaseCard>();
-                    if ((bc.type == 4) || (bc.type == HP_POTION2_ID) || (bc.type == 9) || (bc.type == ARMOR2_ID) )
+                    if ((bc.type == HP_POTION1_ID) || (bc.type == HP_POTION2_ID) || (bc.type == ARMOR1_ID) || (bc.type == ARMOR2_ID) )
                     {
                         int val = bd + bc.value;
-                        if (val > POISON_TRAP_ID)
-                            val = POISON_TRAP_ID;
+                        if (val > 20)
+                            val = 20;
                         bc.setHP(val, false, false);
 
-                        if ( (bc.type == 4) || (bc.type == HP_POTION2_ID))
+                        if ( (bc.type == HP_POTION1_ID) || (bc.type == HP_POTION2_ID))
                             Instantiate(hpCircleFX).transform.position = cardPositions[bc.curx, bc.cury];
                         else
                             Instantiate(armorFX).transform.position = cardPositions[bc.curx, bc.cury];
@@ -705,15 +705,15 @@ public partial class CardManager : MonoBehaviour
     {
         // FOOD 1 x10
         curFood1Eaten++;
-        if (curFood1Eaten >= MONSTER_EYE_ID) {
+        if (curFood1Eaten >= 10) {
             curFood1Eaten = 0;
             BaseCard p = cards[playerx, playery].GetComponent<BaseCard>();
 
             if ( currentHero == 4 )
             {
                 p.maxHP += 1;
-                if (p.maxHP > CHESTENEMY_ID)
-                    p.maxHP = CHESTENEMY_ID;
+                if (p.maxHP > 50)
+                    p.maxHP = 50;
                 p.value += 1;
                 AddBonusEnemyHP();
                 p.setHP(p.value, false, false);
@@ -721,8 +721,8 @@ public partial class CardManager : MonoBehaviour
             } else
             {
                 p.maxArmor += 1;
-                if (p.maxArmor > CHESTENEMY_ID)
-                    p.maxArmor = CHESTENEMY_ID;
+                if (p.maxArmor > 50)
+                    p.maxArmor = 50;
                 p.armor += 1;
                 p.setArmor(p.armor);
                 ShowBigLabel(1, false, true, _nx, _ny);
@@ -736,21 +736,21 @@ public partial class CardManager : MonoBehaviour
     {
         // FOOD 2 x10
         curFood2Eaten++;
-        if (curFood2Eaten >= MONSTER_EYE_ID) {
+        if (curFood2Eaten >= 10) {
             curFood2Eaten = 0;
             BaseCard p = cards[playerx, playery].GetComponent<BaseCard>();
 
             p.maxHP += 1;
-            if (p.maxHP > CHESTENEMY_ID)
-                p.maxHP = CHESTENEMY_ID;
+            if (p.maxHP > 50)
+                p.maxHP = 50;
             p.value += 1;
             AddBonusEnemyHP();
 
             if (currentHero == 4)
             {
                 p.maxHP += 1;
-                if (p.maxHP > CHESTENEMY_ID)
-                    p.maxHP = CHESTENEMY_ID;
+                if (p.maxHP > 50)
+                    p.maxHP = 50;
                 p.value += 1;
                
                 ShowBigLabel(2, false, false, _nx, _ny);

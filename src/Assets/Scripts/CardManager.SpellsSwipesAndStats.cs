@@ -618,8 +618,8 @@ public partial class CardManager : MonoBehaviour
         isPaused = false;
         initX = 0;
         initY = 0;
-        nextBossCount = MONSTER_EYE_ID;
-        maxNextBossMoves = MONSTER_EYE_ID;
+        nextBossCount = 10;
+        maxNextBossMoves = 10;
         bossTextUI.text = nextBossCount.ToString();
         initCountdown = 0.01f;
         clearCountdown = 0.8f;

@@ -49,7 +49,7 @@ public partial class CardManager : MonoBehaviour {
             if (initCountdown <= 0){
                 initCountdown = 0.01f;
                 if (playerx == initX && playery == initY){
-                    NewCard(new Vector3(startx + initY * distx, starty - initX * disty, 0), initX, initY, 1, false);
+                    NewCard(new Vector3(startx + initY * distx, starty - initX * disty, 0), initX, initY, HERO_ID, false);
                 }
                 else{
                     NewCard(new Vector3(startx + initY * distx, starty - initX * disty, 0), initX, initY, cardsSetup[initX, initY], false);
@@ -543,11 +543,11 @@ public partial class CardManager : MonoBehaviour {
         }else if (_type == 9)
         {
             Instantiate(haulFX).transform.position = cardPositions[_curx, _cury];
-        }else if (_type == MONSTER_EYE_ID){
+        }else if (_type == 10){
             Instantiate(hitEnemyFX).transform.position = cardPositions[_curx, _cury];
             ShakeCamera();
         }
-        else if (_type == SPIDER_ID){
+        else if (_type == 11){
             var shit = Instantiate(rndLightning, cardPositions[_curx, _cury], Quaternion.identity);
             Destroy(shit, 0.4f);
             ShakeCamera();
@@ -610,7 +610,7 @@ public partial class CardManager : MonoBehaviour {
                 for (int y = 0; y < maxj; y++){
                     if (playerx != x || playery != y){
                         int sCardType = cards[x, y].GetComponent<BaseCard>().type;
-                        if (sCardType != 8 && sCardType != BOSS2_ID && sCardType != BOSS3_ID
+                        if (sCardType != BOSS1_ID && sCardType != BOSS2_ID && sCardType != BOSS3_ID
                             && sCardType != BOSS4_ID && sCardType != BOSS5_ID && sCardType != BOSS_GOBLIN_ID
                             && sCardType != CHEST1_ID && sCardType != CHEST2_ID) {
                             cards[x, y].GetComponent<BaseCard>().KillCard();
@@ -801,16 +801,16 @@ public partial class CardManager : MonoBehaviour {
             BaseCard mCard = cards[playerx, playery].GetComponent<BaseCard>();
             if (_bonus) {
                 mCard.maxHP += 2;
-                if (mCard.maxHP > CHESTENEMY_ID) {
-                    mCard.maxHP = CHESTENEMY_ID;
+                if (mCard.maxHP > 50) {
+                    mCard.maxHP = 50;
                 }
                 mCard.value += 2;
                 ShowBigLabel(2, false, false, playerx, playery);
             }
             else {
                 mCard.maxHP ++;
-                if (mCard.maxHP > CHESTENEMY_ID) {
-                    mCard.maxHP = CHESTENEMY_ID;
+                if (mCard.maxHP > 50) {
+                    mCard.maxHP = 50;
                 }
                 mCard.value ++;
                 ShowBigLabel(1, false, false, playerx, playery);
@@ -821,16 +821,16 @@ public partial class CardManager : MonoBehaviour {
             BaseCard mCard = cards[playerx, playery].GetComponent<BaseCard>();
             if (_bonus) {
                 mCard.maxArmor += 2;
-                if (mCard.maxArmor > CHESTENEMY_ID) {
-                    mCard.maxArmor = CHESTENEMY_ID;
+                if (mCard.maxArmor > 50) {
+                    mCard.maxArmor = 50;
                 }
                 mCard.armor += 2;
                 ShowBigLabel(2, false, true, playerx, playery);
             }
             else {
                 mCard.maxArmor ++;
-                if (mCard.maxArmor > CHESTENEMY_ID) {
-                    mCard.maxArmor = CHESTENEMY_ID;
+                if (mCard.maxArmor > 50) {
+                    mCard.maxArmor = 50;
                 }
                 mCard.armor ++;
                 ShowBigLabel(1, false, true, playerx, playery);
@@ -944,7 +944,7 @@ public partial class CardManager : MonoBehaviour {
                     skill2hero5.bonusCD += 2;
                 }
             }
-        }else if (_outBonus == MONSTER_EYE_ID){
+        }else if (_outBonus == 10){
             if (currentHero == 1) {
                 if (_bonus) {
                     l_regenArmor += 2;

@@ -591,7 +591,7 @@ public partial class CardManager : MonoBehaviour {
 					for (int j = 0; j < maxj; j++) {
 						if (cards [i, j] != null) {
 							BaseCard c = cards [i, j].GetComponent<BaseCard> ();
-							if (c.type != 1 && c.type != 8) {
+							if (c.type != HERO_ID && c.type != BOSS1_ID) {
 								c.SetBlind ();
 							}
 						}
@@ -604,7 +604,7 @@ public partial class CardManager : MonoBehaviour {
 				for (int j = 0; j < maxj; j++) {
 					if (cards [i, j] != null) {
 						BaseCard c = cards [i, j].GetComponent<BaseCard> ();
-						if (c.type != 1 && c.type != 8) {
+						if (c.type != HERO_ID && c.type != BOSS1_ID) {
 							c.SetBlind ();
 						}
 					}
@@ -621,7 +621,7 @@ public partial class CardManager : MonoBehaviour {
 					for (int j = 0; j < maxj; j++) {
 						if (cards [i, j] != null) {
 							BaseCard c = cards [i, j].GetComponent<BaseCard> ();
-							if (c.type != 1 && c.type != 8) {
+							if (c.type != HERO_ID && c.type != BOSS1_ID) {
 								c.EndBlind ();
 							}
 						}
@@ -634,7 +634,7 @@ public partial class CardManager : MonoBehaviour {
 				for (int j = 0; j < maxj; j++) {
 					if (cards [i, j] != null) {
 						BaseCard c = cards [i, j].GetComponent<BaseCard> ();
-						if (c.type != 1 && c.type != 8) {
+						if (c.type != HERO_ID && c.type != BOSS1_ID) {
 							c.EndBlind ();
 						}
 					}
