@@ -39,7 +39,7 @@ public class BossCard : BaseCard
 		bossAnim = this.GetComponent<SkeletonAnimation>();
 		if (!fromBox)
 		{
-			if (type == 21)
+			if (type == CardManager.BOSS2_ID)
 			{
 				part1.sortingLayerName = GetComponent<MeshRenderer>().sortingLayerName;
 				part1.sortingOrder = GetComponent<MeshRenderer>().sortingOrder;
@@ -90,19 +90,19 @@ public class BossCard : BaseCard
 							values.curSpellKills = values.maxSpellKills;
 						}
 					}
-					if (type == 8)
+					if (type == CardManager.BOSS1_ID)
 					{
 						values.a_boss1 = true;
 					}
-					else if (type == 21)
+					else if (type == CardManager.BOSS2_ID)
 					{
 						values.a_boss2 = true;
 					}
-					else if (type == 38)
+					else if (type == CardManager.BOSS3_ID)
 					{
 						values.a_boss3 = true;
 					}
-					else if (type == 39)
+					else if (type == CardManager.BOSS4_ID)
 					{
 						values.a_boss4 = true;
 					}
@@ -118,19 +118,19 @@ public class BossCard : BaseCard
 				needToKill = false;
 				cardManager.slotsState[curx, cury] = false;
 				CheckMissions();
-				if (type == 8)
+				if (type == CardManager.BOSS1_ID)
 				{
 					values.a_boss1 = true;
 				}
-				else if (type == 21)
+				else if (type == CardManager.BOSS2_ID)
 				{
 					values.a_boss2 = true;
 				}
-				else if (type == 38)
+				else if (type == CardManager.BOSS3_ID)
 				{
 					values.a_boss3 = true;
 				}
-				else if (type == 39)
+				else if (type == CardManager.BOSS4_ID)
 				{
 					values.a_boss4 = true;
 				}
@@ -144,15 +144,15 @@ public class BossCard : BaseCard
 			{
 				needSwitch2 = false;
 				bossAnim.AnimationState.SetAnimation(2, "card_open", false).TimeScale = 1.5f;
-				if (type == 8)
+				if (type == CardManager.BOSS1_ID)
 				{
 					cardManager.SetBlind();
 				}
-				else if (type == 51)
+				else if (type == CardManager.BOSS5_ID)
 				{
 					cardManager.BlockSkills();
 				}
-				if (type == 21)
+				if (type == CardManager.BOSS2_ID)
 				{
 					part1.sortingLayerName = "Default";
 					part1.sortingOrder = 0;
@@ -268,11 +268,11 @@ public class BossCard : BaseCard
 			specialFX2.SetActive(false);
 			cardManager.isBossAlive = false;
 			cardManager.ReceiveExp(20);
-			if (type == 8)
+			if (type == CardManager.BOSS1_ID)
 			{
 				cardManager.EndBlind();
 			}
-			else if (type == 51)
+			else if (type == CardManager.BOSS5_ID)
 			{
 				cardManager.UnblockSkills();
 			}
@@ -305,11 +305,11 @@ public class BossCard : BaseCard
 			specialFX2.SetActive(false);
 			cardManager.isBossAlive = false;
 			cardManager.ReceiveExp(20);
-			if (type == 8)
+			if (type == CardManager.BOSS1_ID)
 			{
 				cardManager.EndBlind();
 			}
-			else if (type == 51)
+			else if (type == CardManager.BOSS5_ID)
 			{
 				cardManager.UnblockSkills();
 			}
@@ -343,11 +343,11 @@ public class BossCard : BaseCard
 	public override void KillCard()
 	{
 		cardManager.isBossAlive = false;
-		if (type == 8)
+		if (type == CardManager.BOSS1_ID)
 		{
 			cardManager.EndBlind();
 		}
-		else if (type == 51)
+		else if (type == CardManager.BOSS5_ID)
 		{
 			cardManager.UnblockSkills();
 		}
@@ -365,11 +365,11 @@ public class BossCard : BaseCard
 	public override void KillCard2()
 	{
 		cardManager.isBossAlive = false;
-		if (type == 8)
+		if (type == CardManager.BOSS1_ID)
 		{
 			cardManager.EndBlind();
 		}
-		else if (type == 51)
+		else if (type == CardManager.BOSS5_ID)
 		{
 			cardManager.UnblockSkills();
 		}
@@ -382,19 +382,19 @@ public class BossCard : BaseCard
 		needToKill = false;
 		cardManager.slotsState[curx, cury] = false;
 		CheckMissions();
-		if (type == 8)
+		if (type == CardManager.BOSS1_ID)
 		{
 			values.a_boss1 = true;
 		}
-		else if (type == 21)
+		else if (type == CardManager.BOSS2_ID)
 		{
 			values.a_boss2 = true;
 		}
-		else if (type == 38)
+		else if (type == CardManager.BOSS3_ID)
 		{
 			values.a_boss3 = true;
 		}
-		else if (type == 39)
+		else if (type == CardManager.BOSS4_ID)
 		{
 			values.a_boss4 = true;
 		}

@@ -99,7 +99,7 @@ public class BoxCard : BaseCard {
 
 		if (isMimik) {
 			AudioManager.instance.PlaySound ("Puff");
-			return 28;
+			return CardManager.BARREL_MIMIK_ID;
 		}
 
 		int rr = Random.Range(0,100);
@@ -107,41 +107,41 @@ public class BoxCard : BaseCard {
 		if (rr < 50) {
 			int rs = Random.Range(0,100);
 			if (rs < 65) {
-				return 3;
+				return CardManager.COINS_ID;
 			} else if (rs < 75) {
 				if (!cardManager.isExpAlive) {
 					cardManager.isExpAlive = true;
-					return 41;
+					return CardManager.POTION_EXP;
 				} else {
-					return 36;
+					return CardManager.COINS2_ID;
 				}
 			} else {
-					return 36;
+					return CardManager.COINS2_ID;
 			}
 		} else if (rr < 75) {
 			int rs = Random.Range(0,100);
 			if (rs < 25) {
-				return 4;
+				return CardManager.HP_POTION1_ID;
 			} else if (rs < 50) {
-				return 16;
+				return CardManager.HP_POTION2_ID;
 			} else if (rs < 75) {
 				if (cardManager.currentHero == 3) {
-					return 20;
+					return CardManager.POISON_TRAP_ID;
 				}
-				return 18;
+				return CardManager.FOOD1_ID;
 			}
 			if (cardManager.currentHero == 3) {
-				return 20;
+				return CardManager.POISON_TRAP_ID;
 			}
-			return 19;
+			return CardManager.FOOD2_ID;
 		} else {
 			int rs = Random.Range(0,100);
 			if (rs < 33) {
-				return 9;
+				return CardManager.ARMOR1_ID;
 			} else if (rs < 66) {
-				return 15;
+				return CardManager.ARMOR2_ID;
 			} else {
-				return 31;
+				return CardManager.FULL_ARMOR_ID;
 			}
 		}
 	}

@@ -100,7 +100,7 @@ public class ChestCard : BaseCard {
 	}
 
 	private void CheckMissions() {
-		if (type == 47) {
+		if (type == CardManager.CHEST2_ID) {
 			if (values.mission1 == 9 || values.mission2 == 9 || values.mission3 == 9) {
 				values.curChestsOpened += 1;
 				if (values.curChestsOpened > values.maxChestsOpened) {
@@ -114,7 +114,7 @@ public class ChestCard : BaseCard {
 
 		if (isMimik) {
 			AudioManager.instance.PlaySound ("Puff");
-			return 27;
+			return CardManager.CHEST_MIMIK_ID;
 		}
 
 		cardManager.a_chestOpened += 1;
@@ -141,84 +141,84 @@ public class ChestCard : BaseCard {
 			if (rk < limit) {
 				bool endW = false;
 				
-				int idr = 3;
+				int idr = CardManager.COINS_ID;
 				while(!endW) {
 					int rChest = Random.Range(1,17);
 					if (rChest == 1) {
 						if (! cardManager.needKey && cardManager.currentLevel > 5) {
 							endW = true;
-							idr = 22;
+							idr = CardManager.ARTEFACT_KEY_ID;
 						}
 					} else if (rChest == 2) {
 						if (! cardManager.canRevive && cardManager.canHeart && cardManager.currentLevel > 5) {
 							endW = true;
-							idr = 23;
+							idr = CardManager.ARTEFACT_HEART_ID;
 						}
 					} else if (rChest == 3) {
 						endW = true;
-						idr = 24;
+						idr = CardManager.ARTEFACT_RING_ID;
 					} else if (rChest == 4) {
 						if (!cardManager.poisonProtection) {
 							endW = true;
-							idr = 25;
+							idr = CardManager.ARTEFACT_POISON_ID;
 						}
 					} else if (rChest == 5) {
 						if (!cardManager.bonusGold) {
 							endW = true;
-							idr = 42;
+							idr = CardManager.ARTEFACT_GOLD_ID;
 						}
 					} else if (rChest == 6) {
 						if (!cardManager.canLightning) {
 							endW = true;
-							idr = 43;
+							idr = CardManager.ARTEFACT_LIGHT_ID;
 						}
 					} else if (rChest == 7) {
 						if (!cardManager.bonusSkillExp) {
 							endW = true;
-							idr = 44;
+							idr = CardManager.ARTEFACT_SKILLS_ID;
 						}
 					} else if (rChest == 8) {
 						endW = true;
-						idr = 45;
+						idr = CardManager.ARTEFACT_BRACER_ID;
 					} else if (rChest == 9) {
 						if (!cardManager.artExtBoost) {
 							endW = true;
-							idr = 57;
+							idr = CardManager.ARTEFACT_EXP_ID;
 						}
 					} else if (rChest == 10) {
 						if (cardManager.fireCount < 4) {
 							endW = true;
-							idr = 58;
+							idr = CardManager.ARTEFACT_FIREPART_ID;
 						}
 					} else if (rChest == 11) {
 						if (!cardManager.canArtMeteor) {
 							endW = true;
-							idr = 59;
+							idr = CardManager.ARTEFACT_METEOR_ID;
 						}
 					} else if (rChest == 12) {
 						if (cardManager.crystalCount <5) {
 							endW = true;
-							idr = 60;
+							idr = CardManager.ARTEFACT_CRYSTAL_ID;
 						}
 					} else if (rChest == 13) {
 						if (cardManager.lifestCount < 3 && cardManager.currentLevel > 5) {
 							endW = true;
-							idr = 61;
+							idr = CardManager.ARTEFACT_LIFEST_ID;
 						}
 					} else if (rChest == 14) {
 						if (!cardManager.canArtBoss) {
 							endW = true;
-							idr = 62;
+							idr = CardManager.ARTEFACT_BOSS_ID;
 						}
 					} else if (rChest == 15) {
 						if (cardManager.armorCount < 5) {
 							endW = true;
-							idr = 63;
+							idr = CardManager.ARTEFACT_ARMOR_ID;
 						}
 					} else if (rChest == 16) {
 						if (cardManager.hppCount < 5) {
 							endW = true;
-							idr = 64;
+							idr = CardManager.ARTEFACT_HP_ID;
 						}
 					}
 				}
@@ -226,42 +226,42 @@ public class ChestCard : BaseCard {
 			} else if (rk < 80) {
 				int rs = Random.Range(0,100);
 				if (rs < 70) {
-					return 33;
+					return CardManager.CRYSTALS1_ID;
 				} else if (rs < 95) {
-					return 34;
+					return CardManager.CRYSTALS2_ID;
 				} else {
-					return 35;
+					return CardManager.CRYSTALS3_ID;
 				}
 			} else if (rk < 90) {
 				if (!cardManager.isExpAlive) {
 					cardManager.isExpAlive = true;
-					return 41;
+					return CardManager.POTION_EXP;
 				} else {
-					return 49;
+					return CardManager.BOOK_ID;
 				}
 			} else {
-				return 49;
+				return CardManager.BOOK_ID;
 			}
 		} else {
 			int rr = Random.Range(0,100);
 
 			if (rr < 5) {
-				return 33;
+				return CardManager.CRYSTALS1_ID;
 			} else if (rr < 8) {
-				return 34;
+				return CardManager.CRYSTALS2_ID;
 			} else if (rr < 50) {
-				return 36;
+				return CardManager.COINS2_ID;
 			} else if (rr < 75) {
-				return 37;
+				return CardManager.COINS3_ID;
 			} else if (rr < 90) {
 				if (!cardManager.isExpAlive) {
 					cardManager.isExpAlive = true;
-					return 41;
+					return CardManager.POTION_EXP;
 				} else {
-					return 66;
+					return CardManager.ALTAR_ID;
 				}
 			} else {
-				return 31;
+				return CardManager.FULL_ARMOR_ID;
 			}
 		}
 

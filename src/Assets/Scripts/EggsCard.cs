@@ -42,7 +42,7 @@ public class EggsCard : BaseCard {
 				if (_track.TrackIndex == 2) {
 					
 					cardManager.slotsState[curx, cury] = false;
-					CardManager.Instance.AddCardToList(curx, cury, 11, true);
+					CardManager.Instance.AddCardToList(curx, cury, CardManager.SPIDER_ID, true);
 					if (isFire) {
 						isFire = false;
 						cardManager.fballsLeft -= 1;
@@ -66,7 +66,7 @@ public class EggsCard : BaseCard {
 					
 					cardManager.slotsState[curx, cury] = false;
 					if (!cardManager.isReloading) {
-						CardManager.Instance.AddCardToList(curx, cury, 11, true);
+						CardManager.Instance.AddCardToList(curx, cury, CardManager.SPIDER_ID, true);
 					}
 					Destroy(this.gameObject, 0.1f);
 				} else {

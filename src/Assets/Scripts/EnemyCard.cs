@@ -25,7 +25,7 @@ public class EnemyCard : BaseCard {
         isFire = false;
         isLightning = false;
         needToKill = false;
-        if(type == 26 || type == 30)
+        if(type == CardManager.ICE_ENEMY_ID || type == CardManager.PUDGE_ENEMY_ID)
         {
             needSpecialFX = true;
         } else
@@ -97,7 +97,7 @@ public class EnemyCard : BaseCard {
                             values.curSpellKills = values.maxSpellKills;
                         }
                     }
-                    if(type == 11)
+                    if(type == CardManager.SPIDER_ID)
                     {
                         cardManager.a_spiders++;
                         if(cardManager.a_spiders >= 25)
@@ -122,7 +122,7 @@ public class EnemyCard : BaseCard {
                 needToKill = false;
                 cardManager.slotsState[curx, cury] = false;
                 CheckMissions();
-                if (type == 11)
+                if (type == CardManager.SPIDER_ID)
                 {
                     cardManager.a_spiders++;
                     if (cardManager.a_spiders >= 25)
@@ -170,7 +170,7 @@ public class EnemyCard : BaseCard {
                 cardManager.enemiesCount = 0;
             }
         }
-        if (type == 6 || type == 7)
+        if (type == CardManager.SKELETON1_ID || type == CardManager.SKELETON2_ID)
         {
             if (values.mission1 == 1 || values.mission2 == 1 || values.mission3 == 1)
             {
@@ -180,7 +180,7 @@ public class EnemyCard : BaseCard {
                     values.curSkeletons = values.maxSkeletons;
                 }
             }
-        } else if(type == 50)
+        } else if(type == CardManager.CHESTENEMY_ID)
         {
             cardManager.canRandomChest = true;
             cardManager.isOpening = false;
@@ -229,7 +229,7 @@ public class EnemyCard : BaseCard {
         if (_value <= 0)
         {
             _value = 0;
-            if(type != 50)
+            if(type != CardManager.CHESTENEMY_ID)
             {
                 isFire = true;
                 cardManager.ReceiveExp(20);
@@ -258,7 +258,7 @@ public class EnemyCard : BaseCard {
         if (_value <= 0)
         {
             _value = 0;
-            if (type != 50)
+            if (type != CardManager.CHESTENEMY_ID)
             {
                 isLightning = true;
                 cardManager.ReceiveExp(20);
@@ -282,7 +282,7 @@ public class EnemyCard : BaseCard {
         if (_value <= 0)
         {
             _value = 0;
-            if (type != 50)
+            if (type != CardManager.CHESTENEMY_ID)
             {
                 cardManager.AddCardToList(_targetX, _targetY, cardManager.GetNextCardType(), false);
             }
@@ -302,7 +302,7 @@ public class EnemyCard : BaseCard {
             {
                 cardManager.enemiesCount = 0;
             }
-        } else if(type == 56 && !cardManager.needCrystals)
+        } else if(type == CardManager.CRYSTAL_ENEMY_ID && !cardManager.needCrystals)
         {
             cardManager.needCrystals = true;
         }
@@ -327,7 +327,7 @@ public class EnemyCard : BaseCard {
 
     public override void SetBlind()
     {
-        if (type == 26 || type == 30)
+        if (type == CardManager.ICE_ENEMY_ID || type == CardManager.PUDGE_ENEMY_ID)
         {
             specialFX.SetActive(false);
         }
@@ -336,7 +336,7 @@ public class EnemyCard : BaseCard {
 
     public override void EndBlind()
     {
-        if (type == 26 || type == 30)
+        if (type == CardManager.ICE_ENEMY_ID || type == CardManager.PUDGE_ENEMY_ID)
         {
             specialFX.SetActive(true);
         }
@@ -351,11 +351,11 @@ public class EnemyCard : BaseCard {
         {
             cardManager.enemiesCount = 0;
         }
-        if(!cardManager.isReloading && type == 56 && !cardManager.needCrystals)
+        if(!cardManager.isReloading && type == CardManager.CRYSTAL_ENEMY_ID && !cardManager.needCrystals)
         {
             cardManager.needCrystals = true;
         }
-        if (type == 11)
+        if (type == CardManager.SPIDER_ID)
         {
             cardManager.a_spiders++;
             if (cardManager.a_spiders >= 25)

@@ -182,7 +182,7 @@ public class GoldCard : BaseCard {
 
     public override void KillCard()
     {
-        if(!cardManager.isReloading && type != 49)
+        if(!cardManager.isReloading && type != CardManager.BOOK_ID)
         {
             GameObject go = Instantiate(specialFX);
             go.transform.position = transform.position;

@@ -18,7 +18,7 @@ public class HPCard: BaseCard
     {
         cardManager = CardManager.Instance;
 
-        if (type != 41)
+        if (type != CardManager.POTION_EXP)
         {
             cardManager.curRegen++;
         }
@@ -53,7 +53,7 @@ public class HPCard: BaseCard
         hpAnim.AnimationState.SetAnimation(1, "idle1", true).TrackTime = Random.Range(25f, 150f) /30f;
         
 
-        if (type != 41)
+        if (type != CardManager.POTION_EXP)
         {
             hpAnim.AnimationState.SetAnimation(3, "numbers", false).TimeScale = 0f;
             setHP(value, false, false);
@@ -78,7 +78,7 @@ public class HPCard: BaseCard
                     _card.targetX = curx;
                     _card.targetY = cury;
 
-                    if (type != 41)
+                    if (type != CardManager.POTION_EXP)
                     {
                         cardManager.curRegen--;
                         if (cardManager.curRegen < 0)
@@ -207,7 +207,7 @@ public class HPCard: BaseCard
             isFire = true;
             _value = 0;
             hpAnim.AnimationState.SetAnimation(2, "card_close", false).TimeScale = 1.5f;
-            if (type == 41)
+            if (type == CardManager.POTION_EXP)
             {
                 cardManager.isExpAlive = false;
             }
@@ -246,7 +246,7 @@ public class HPCard: BaseCard
             isLightning = true;
             _value = 0;
             hpAnim.AnimationState.SetAnimation(2, "card_close", false).TimeScale = 1.5f;
-            if (type == 41)
+            if (type == CardManager.POTION_EXP)
             {
                 cardManager.isExpAlive = false;
             }
@@ -293,7 +293,7 @@ public class HPCard: BaseCard
 
     public override void KillCard()
     {
-        if (type == 41)
+        if (type == CardManager.POTION_EXP)
         {
             cardManager.isExpAlive = false;
         }
@@ -316,7 +316,7 @@ public class HPCard: BaseCard
     
     public override void KillCard2()
     {
-        if (type == 41)
+        if (type == CardManager.POTION_EXP)
         {
             cardManager.isExpAlive = false;
         }

@@ -400,7 +400,7 @@ public class Hero1Card : BaseCard
 											if (cardManager.cards [j, k] != null) 
 											{
 												BaseCard _card = cardManager.cards [j, k].GetComponent<BaseCard>();
-												if (_card.type == 39) 
+												if (_card.type == CardManager.BOSS4_ID) 
 												{
 													boss4count = 0;
 													if (cardManager.poisonProtection == false) 

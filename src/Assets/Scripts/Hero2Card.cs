@@ -423,7 +423,7 @@ public class Hero2Card : BaseCard {
                                 for(int y=0; y < cardManager.maxj; y++){
                                     if(cardManager.cards[x,y]!=null){
                                         BaseCard _a = cardManager.cards[x,y].GetComponent<BaseCard>();
-                                        if(_a.type==39){
+                                        if(_a.type==CardManager.BOSS4_ID){
                                             boss4count=0;
                                             if(!cardManager.poisonProtection){
                                                 cardManager.ShowLabels(1,true, curx, cury);

@@ -143,8 +143,8 @@ public class Hero2Skill2 : MonoBehaviour
         //effects
         CardManager.Instance.addFX(8, targetX, targetY);
         //regen claws
-        if ((cType == 8) || (cType == 21) || (cType == 38) || (cType == 39) || (cType == 32) || (cType == 26) || (cType == 10) || (cType == 20) || (cType == 30) || 
-            (cType == 29) || (cType == 6) || (cType == 7) || (cType == 11) || (cType == 5) || (cType == 28) || (cType == 27) || (cType == 40) || (cType == 48) || (cType == 51) || (cType == 55)) {
+        if ((cType == CardManager.BOSS1_ID) || (cType == CardManager.BOSS2_ID) || (cType == CardManager.BOSS3_ID) || (cType == CardManager.BOSS4_ID) || (cType == CardManager.EGGS_ID) || (cType == CardManager.ICE_ENEMY_ID) || (cType == CardManager.MONSTER_EYE_ID) || (cType == CardManager.POISON_TRAP_ID) || (cType == CardManager.PUDGE_ENEMY_ID) || 
+            (cType == CardManager.SHAMAN_ENEMY_ID) || (cType == CardManager.SKELETON1_ID) || (cType == CardManager.SKELETON2_ID) || (cType == CardManager.SPIDER_ID) || (cType == CardManager.TRAP1_ID) || (cType == CardManager.BARREL_MIMIK_ID) || (cType == CardManager.CHEST_MIMIK_ID) || (cType == CardManager.BEE_NEST) || (cType == CardManager.GOBLIN1_ID) || (cType == CardManager.BOSS5_ID) || (cType == CardManager.BOSS_GOBLIN_ID)) {
             CardManager.Instance.RegenClaws();
         }
 

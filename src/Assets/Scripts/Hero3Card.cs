@@ -385,7 +385,7 @@ public class Hero3Card : BaseCard {
                                     if (cardManager.cards[i, j] != null) {
                                         boss4count = 0;
                                         BaseCard bc = cardManager.cards[i, j].GetComponent<BaseCard>();
-                                        if (bc.type == 39) {
+                                        if (bc.type == CardManager.BOSS4_ID) {
                                             bc.setHP(bc.value + 1, false, false);
                                             cardManager.ShowLabels(1, false, bc.curx, bc.cury);
                                         }

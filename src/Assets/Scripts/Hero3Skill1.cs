@@ -132,7 +132,7 @@ public class Hero3Skill1 : MonoBehaviour
         BaseCard c = CardManager.Instance.cards[targetX,targetY].GetComponent<BaseCard>();
         
         var addCnt = 1;
-        if (c.type == 8 || c.type == 21 || c.type == 38 || c.type == 39 || c.type == 51 || c.type == 55) {
+        if (c.type == CardManager.BOSS1_ID || c.type == CardManager.BOSS2_ID || c.type == CardManager.BOSS3_ID || c.type == CardManager.BOSS4_ID || c.type == CardManager.BOSS5_ID || c.type == CardManager.BOSS_GOBLIN_ID) {
             addCnt = 3;
         }
 
@@ -174,7 +174,7 @@ public class Hero3Skill1 : MonoBehaviour
 
         card.curx = _targetX;
         card.cury = _targetY; 
-        card.type = 46;
+        card.type = CardManager.SHEEP_ID;
         card.value = _dmg;
         card.fromBox = false;
         CardManager.Instance.cards[_targetX,_targetY] = newCard;

@@ -338,7 +338,7 @@ public class Hero4Card : BaseCard {
                                 for (int j = 0; j < cardManager.maxj; j++) {
                                     if (cardManager.cards[i, j] != null) {
                                         BaseCard bc = cardManager.cards[i, j].GetComponent<BaseCard>();
-                                        if (bc.type == 39) {
+                                        if (bc.type == CardManager.BOSS4_ID) {
                                             boss4count = 0;
                                             if (!cardManager.poisonProtection) {
                                                 cardManager.ShowLabels(1, true, curx, cury);

@@ -41,9 +41,9 @@ public class Meteor : MonoBehaviour {
 	}
 
 	bool IsEnemy(int _type) {
-		return _type == 8 || _type == CardManager.BOSS2_ID || _type == CardManager.BOSS3_ID || _type == CardManager.BOSS4_ID || _type == CardManager.EGGS_ID
+		return _type == CardManager.BOSS1_ID || _type == CardManager.BOSS2_ID || _type == CardManager.BOSS3_ID || _type == CardManager.BOSS4_ID || _type == CardManager.EGGS_ID
 			|| _type == CardManager.ICE_ENEMY_ID || _type == CardManager.MONSTER_EYE_ID || _type == CardManager.BOSS_GOBLIN_ID || _type == CardManager.PUDGE_ENEMY_ID
-			|| _type == CardManager.SHAMAN_ENEMY_ID || _type == 6 || _type == 7 || _type == CardManager.SPIDER_ID || _type == CardManager.BEE_NEST
+			|| _type == CardManager.SHAMAN_ENEMY_ID || _type == CardManager.SKELETON1_ID || _type == CardManager.SKELETON2_ID || _type == CardManager.SPIDER_ID || _type == CardManager.BEE_NEST
 			|| _type == CardManager.GOBLIN1_ID || _type == CardManager.BOSS5_ID || _type == CardManager.IMP_ENEMY_ID || _type == CardManager.CRYSTAL_ENEMY_ID;
 	}
 

@@ -166,48 +166,48 @@ public class MimikCard: BaseCard
 
         int _randomInt = Random.Range(0, 100);
 
-        if (type == 27)
+        if (type == CardManager.CHEST_MIMIK_ID)
         {
             if (_randomInt < 30)
             {
-                return 31;
+                return CardManager.FULL_ARMOR_ID;
             }
             else if (_randomInt < 70)
             {
-                return 37;
+                return CardManager.COINS3_ID;
             }
             else if (_randomInt < 80)
             {
-                return 33;
+                return CardManager.CRYSTALS1_ID;
             }
             else if (_randomInt < 90)
             {
-                return 35;
+                return CardManager.CRYSTALS3_ID;
             }
 
-            return 49;
+            return CardManager.BOOK_ID;
         }
 
         if (_randomInt < 30)
         {
-            return 3;
+            return CardManager.COINS_ID;
         }
         else if (_randomInt < 70)
         {
-            return 16;
+            return CardManager.HP_POTION2_ID;
         }
         else if (_randomInt < 85)
         {
-            return 37;
+            return CardManager.COINS3_ID;
         }
         else if (_randomInt < 95)
         {
-            return 33;
+            return CardManager.CRYSTALS1_ID;
         }
 
 
 
-        return 49;
+        return CardManager.BOOK_ID;
     }
     
     void HandleEvent(TrackEntry _track, Event _event) 

@@ -56,7 +56,7 @@ public class ArmorCard : BaseCard
 
         hpAnim.AnimationState.SetAnimation(1, "idle1", true).TrackTime = UnityEngine.Random.Range(25f, 150f) / 30f;
 
-        if (type != 31 && type != 49)
+        if (type != CardManager.FULL_ARMOR_ID && type != CardManager.BOOK_ID)
         {
             hpAnim.AnimationState.SetAnimation(3, "numbers", false).TimeScale = 0;
             setHP(value, false, false);
@@ -142,7 +142,7 @@ public class ArmorCard : BaseCard
 
     public override void setHP(int _value, bool _dmg = true, bool _armor = false)
     {
-        if (type != 31)
+        if (type != CardManager.FULL_ARMOR_ID)
         {
             TrackEntry temp = hpAnim.AnimationState.GetCurrent(3);
 
@@ -163,7 +163,7 @@ public class ArmorCard : BaseCard
     {
         TrackEntry temp = null;
 
-        if (type != 31)
+        if (type != CardManager.FULL_ARMOR_ID)
         { 
             temp = hpAnim.AnimationState.GetCurrent(3);
 
@@ -180,7 +180,7 @@ public class ArmorCard : BaseCard
         else
             cardManager.fballsLeft--;
 
-        if (type != 31 && temp != null)
+        if (type != CardManager.FULL_ARMOR_ID && temp != null)
             temp.TrackTime = (_value + 0.6f) / 30;
 
         value = _value;
@@ -190,7 +190,7 @@ public class ArmorCard : BaseCard
     {
         TrackEntry temp = null;
 
-        if (type != 31)
+        if (type != CardManager.FULL_ARMOR_ID)
         { 
             temp = hpAnim.AnimationState.GetCurrent(3);
 
@@ -205,7 +205,7 @@ public class ArmorCard : BaseCard
             hpAnim.AnimationState.SetAnimation(2, "card_close", false).TimeScale = 1.5f;
         }
 
-        if (type != 31 && temp != null)
+        if (type != CardManager.FULL_ARMOR_ID && temp != null)
             temp.TrackTime = (_value + 0.6f) / 30;
 
         value = _value;
@@ -215,7 +215,7 @@ public class ArmorCard : BaseCard
     {
         TrackEntry temp = null;
 
-        if (type != 31)
+        if (type != CardManager.FULL_ARMOR_ID)
         { 
             temp = hpAnim.AnimationState.GetCurrent(3);
 
@@ -230,7 +230,7 @@ public class ArmorCard : BaseCard
             KillCard();
         }
 
-        if (type != 31 && temp != null)
+        if (type != CardManager.FULL_ARMOR_ID && temp != null)
             temp.TrackTime = (_value + 0.6f) / 30;
 
         value = _value;
