@@ -247,8 +247,7 @@ public class BossCard : BaseCard
 		{
 			_value = 0;
 		}
-		TrackEntry cur = track;
-		cur.TrackTime = (_value + 0.6f) / 30.0f;
+		track.TrackTime = (_value + 0.6f) / 30.0f;
 		value = _value;
 	}
 

@@ -19,8 +19,8 @@ public class FPSDisplay : MonoBehaviour
 		style.alignment = TextAnchor.UpperLeft;
 		style.fontSize = h * 2 / 100;
 		style.normal.textColor = new Color (1.0f, 1.0f, 1.0f, 1.0f);
-		float msec = (int)(1.0f / deltaTime);
-		string text = msec.ToString();
+		float fps = (int)(1.0f / deltaTime);
+		string text = fps.ToString();
 		GUI.Label(rect, text, style);
 	}
 }
