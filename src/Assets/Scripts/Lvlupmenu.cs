@@ -617,7 +617,7 @@ public class Lvlupmenu : MonoBehaviour
                 canRightGold = true;
         }
 
-        if (leftBonus == 1)
+        if (leftBonus == MAX_HP)
         {
             track4.TrackTime = 5.6f / 30.0f;
             if (canLeftGold)
@@ -630,7 +630,7 @@ public class Lvlupmenu : MonoBehaviour
                 track2.TrackTime = left_frame1;
                 track6.TrackTime = 0.0f / 30.0f;
             }
-        } else if (leftBonus == 2)
+        } else if (leftBonus == MAX_ARMOR)
         {
             if (CardManager.Instance.currentHero != 4)
             {
@@ -649,7 +649,7 @@ public class Lvlupmenu : MonoBehaviour
             }
             else
             {
-                leftBonus = 1;
+                leftBonus = MAX_HP;
                 track4.TrackTime = 5.6f / 30.0f;
                 if (canLeftGold)
                 {
@@ -663,7 +663,7 @@ public class Lvlupmenu : MonoBehaviour
                 }
             }
         }
-        else if (leftBonus == 3)
+        else if (leftBonus == FULL_HP)
         {
             track4.TrackTime = 4.6f / 30.0f;
             track2.TrackTime = left_frame4;
@@ -672,7 +672,7 @@ public class Lvlupmenu : MonoBehaviour
         {           
             if (CardManager.Instance.currentHero == 1)
             {
-                leftBonus = 4;
+                leftBonus = BLOCK_CHANCE;
                 track4.TrackTime = 2.6f / 30.0f;
                 if (canLeftGold)
                 {
@@ -687,7 +687,7 @@ public class Lvlupmenu : MonoBehaviour
             }
             else if (CardManager.Instance.currentHero == 2)
             {
-                leftBonus = 5;
+                leftBonus = FOOD_REGEN;
                 track4.TrackTime = 3.6f / 30.0f;
                 if (canLeftGold)
                 {
@@ -702,7 +702,7 @@ public class Lvlupmenu : MonoBehaviour
             }
             else if (CardManager.Instance.currentHero == 3)
             {
-                leftBonus = 6;
+                leftBonus = UNDEAD_REGEN;
                 track4.TrackTime = 18.6f / 30.0f;
                 if (canLeftGold)
                 {
@@ -717,7 +717,7 @@ public class Lvlupmenu : MonoBehaviour
             }
             else if (CardManager.Instance.currentHero == 4)
             {
-                leftBonus = 7;
+                leftBonus = HP_ARMOR;
                 track4.TrackTime = 1.6f / 30.0f;
                 if (canLeftGold)
                 {
