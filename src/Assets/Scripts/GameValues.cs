@@ -767,8 +767,17 @@ public class GameValues : MonoBehaviour {
 					return;
 				}
 			}
-			string json=File.ReadAllText(_loadFilePath);
-			gameData=JsonUtility.FromJson<GameData>(json);
+			string json;
+			try
+			{
+				json=File.ReadAllText(_loadFilePath);
+				gameData=JsonUtility.FromJson<GameData>(json);
+			}
+			catch(Exception e)
+			{
+				Debug.Log(e);
+				gameData=null;
+			}
 
 			if(gameData==null)
 			{
@@ -792,21 +801,6 @@ public class GameValues : MonoBehaviour {
 		{
 			Debug.Log(e);
 			gameData=new GameData();
-			try
-			{
-				if(_loadFilePath!=path2 && File.Exists(path2))
-				{
-					gameData=JsonUtility.FromJson<GameData>(File.ReadAllText(path2));
-				}
-			}
-			catch(Exception e2)
-			{
-				Debug.Log(e2);
-			}
-			if(gameData==null)
-			{
-				gameData=new GameData();
-			}
 		}
 
 		SetData(gameData);
