@@ -97,6 +97,9 @@ namespace Tests
 			Assert.Null(Game.Find("ExitUI"));
 			Assert.Equal(1, Values.knightTotalDeaths);
 			Assert.Equal(12, Values.curCoins);
+			// the run's coins and records are saved with the end, before the menu is left
+			var saved = JsonUtility.FromJson<GameData>(System.IO.File.ReadAllText(System.IO.Path.Combine(DataDir, "data.json")));
+			Assert.Equal((12, Values.knightMaxScore, 12), (saved.curCoins, saved.knightMaxScore, saved.knightGoldEarned));
 		}
 
 		[Fact]

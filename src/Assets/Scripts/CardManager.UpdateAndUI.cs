@@ -382,7 +382,6 @@ public partial class CardManager : MonoBehaviour {
     }
 
     public void EndGame(bool _needMenu){                                // конец игры
-        values.SaveData();
         values.canAd = true;
         canEndGame = false;
 
@@ -493,6 +492,7 @@ public partial class CardManager : MonoBehaviour {
                 values.valkMaxScore = cur_score;
             }
         }
+        values.SaveData();
         if (_needMenu){
             for (int x = 0; x < maxi; x++) {
                 for (int y = 0; y < maxj; y++) {
