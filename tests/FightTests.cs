@@ -98,7 +98,7 @@ namespace Tests
 			Assert.Equal(1, Values.knightTotalDeaths);
 			Assert.Equal(12, Values.curCoins);
 			// the run's coins and records are saved with the end, before the menu is left
-			var saved = JsonUtility.FromJson<GameData>(System.IO.File.ReadAllText(System.IO.Path.Combine(DataDir, "data.json")));
+			var saved = Saved();
 			Assert.Equal((12, Values.knightMaxScore, 12), (saved.curCoins, saved.knightMaxScore, saved.knightGoldEarned));
 		}
 

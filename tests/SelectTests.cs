@@ -1,7 +1,6 @@
 // Hero-select jobs S1–S11 through the host's "SelectMenu" scene (reached from "Menu" by "start btn"), and the rules
 // they rest on: hero, artefact, shop and passive prices and locks, the single reroll, mission rewards, what is saved.
 using System;
-using System.IO;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
@@ -41,7 +40,6 @@ namespace Tests
 		string Text(string name) { return Game.Find(name).GetComponent<Text>().text; }
 		bool Shown(string name) { return Game.Find(name) != null; }
 		string Track(string name, int track) { return Game.Find(name).GetComponent<SkeletonAnimation>().AnimationState.GetCurrent(track)?.Animation.Name; }
-		GameData Saved() { return JsonUtility.FromJson<GameData>(File.ReadAllText(Path.Combine(DataDir, "data.json"))); }
 		void Fixed(GameValues v, int a, int b, int c) { v.needGenerate = false; v.slot1art = a; v.slot2art = b; v.slot3art = c; }
 
 		[Fact]

@@ -31,6 +31,9 @@ namespace Tests
 
 		protected void Tap(string name) { Assert.True(Game.Tap(name), "no active object named " + name); }
 
+		/// <summary>The progress GameValues last saved to data.json.</summary>
+		protected GameData Saved() { return JsonUtility.FromJson<GameData>(File.ReadAllText(Path.Combine(DataDir, "data.json"))); }
+
 		public void Dispose()
 		{
 			Assert.Empty(Engine.Errors);
